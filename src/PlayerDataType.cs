@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Explicit values keep each stored item kind's integer fixed if reordered.
+/// </summary>
+public enum PlayerDataType
+{
+  Coin = 0,
+  Diamond = 1,
+  Baohudun = 2,
+  Citie = 3,
+  Shaozi = 4
+}
