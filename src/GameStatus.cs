@@ -6,6 +6,11 @@ using UnityEngine;
 public enum GameStatus : int
 {
   /// <summary>
+  /// 无 (never set by GameManager; below Init and Idle)
+  /// </summary>
+  None = -1,
+
+  /// <summary>
   /// 初始化
   /// </summary>
   Init = 0,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Drives the in-run HUD, the pause/quit dialog, the two-stage revive flow, the quiz panel, plot

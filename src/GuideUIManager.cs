@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameConfig;
 using UnityEngine.EventSystems;
 using  UnityEngine.UI;
 

@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum PlayerDataType{
-	Coin,
-	Diamond,
-	Baohudun,
-	Citie,
-	Shaozi
-}
-
 /// <summary>
 /// Holds the saved currencies, item counts, scores and the four Role objects. Values are loaded
 /// from PlayerPrefs in Awake.

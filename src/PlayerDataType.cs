@@ -9,5 +9,9 @@ public enum PlayerDataType
   Diamond = 1,
   Baohudun = 2,
   Citie = 3,
-  Shaozi = 4
+  Shaozi = 4,
+  /// <summary>
+  /// 现金 (paid through billing, never a balance)
+  /// </summary>
+  Money = 5
 }

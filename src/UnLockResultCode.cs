@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum UnLockResultCode
+{
+  OK = 0,
+  AlreadyUnLock = 1
+}
