@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -27,6 +28,7 @@ public static class Program
 				Console.WriteLine("! " + e.Message);
 			}
 		}
+		if (!quit) Application.Quit();
 		return 0;
 	}
 
@@ -38,7 +40,7 @@ public static class Program
 		int errors = Player.errors.Count;
 		string shown = "";
 		switch (verb) {
-			case "click": Click(Need(arg)); Player.Frame(); break;
+			case "click": shown = Click(Need(arg)); Player.Frame(); break;
 			case "swipe": Swipe(arg); Player.Frame(); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Player.Frame(); break;
 			case "touch": shown = Touch(arg); Player.Frame(); break;
@@ -59,14 +61,17 @@ public static class Program
 		return go;
 	}
 
-	// 点按：按钮、开关，或接收点击的组件
-	static void Click(GameObject go)
+	// 点按：按钮、开关，或接收点击的组件；关掉的按钮不应答
+	static string Click(GameObject go)
 	{
 		Toggle toggle = go.GetComponents<Toggle>().FirstOrDefault();
 		IPointerClickHandler handler = go.GetComponents<IPointerClickHandler>().FirstOrDefault();
+		Button button = go.GetComponents<Button>().FirstOrDefault();
+		if (toggle == null && handler == null && button != null && (!button.enabled || !button.interactable)) return "(" + go.name + " does not answer)\n";
 		if (toggle != null) toggle.isOn = !toggle.isOn;
 		else if (handler != null) handler.OnPointerClick(new PointerEventData());
 		else go.GetComponent<Button>().onClick.Invoke();
+		return "";
 	}
 
 	static void Swipe(string direction)
@@ -111,8 +116,10 @@ public static class Program
 		path = path.Length == 0 ? t.name : path + "/" + t.name;
 		Text text = t.gameObject.GetComponents<Text>().FirstOrDefault();
 		bool on = t.gameObject.activeSelf;
-		if (text != null && text.text.Length > 0 || t.childCount > 0 || !on)
-			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "").Append('\n');
+		HollowOutMask mask = t.gameObject.GetComponents<HollowOutMask>().FirstOrDefault();
+		Transform hole = mask == null ? null : (Transform)typeof(HollowOutMask).GetField("_target", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mask);
+		if (text != null && text.text.Length > 0 || t.childCount > 0 || !on || hole != null)
+			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "").Append(hole != null ? " (hole over " + Path(hole) + ")" : "").Append('\n');
 		if (!on) return;
 		foreach (Transform c in t) Walk(c, path, sb);
 	}

@@ -238,6 +238,7 @@ public class HomeManager : MonoBehaviour
             _selectGameScene = _gameSceneNames.Length - 1;
             return;
         }
+        PlayerPrefs.SetInt(PlayerPrefKeyName.SelectGameScene, _selectGameScene);
         SetHomeSceneModle();
     }
 

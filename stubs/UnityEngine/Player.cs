@@ -223,7 +223,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string persistentDataPath { get { return System.IO.Directory.GetCurrentDirectory(); } }
 		public static bool isEditor { get { return false; } }
-		public static void Quit() { Player.RequestQuit(); }
+		// Unity writes PlayerPrefs to disk when the application quits
+		public static void Quit() { PlayerPrefs.Save(); Player.RequestQuit(); }
 	}
 
 	public static class SleepTimeout
