@@ -172,6 +172,9 @@ public class PlayerController : MonoBehaviour {
         newRotation_.z = 0f;
         selfTrans_.rotation = Quaternion.Euler(newRotation_);
         if (GameDistance > nextHintDistance_) {
+            if (System.Array.IndexOf(GlobalRef.distanceHintArr, (int)nextHintDistance_) >= 0) {
+                GlobalRef.GetUIManager().HintDistance((int)nextHintDistance_);
+            }
             nextHintDistance_ += 500f;
         }
         // Every 1000 display distance, speed rises 2% over 0.2 s, compounding: 1.5 becomes 1.53,

@@ -145,7 +145,10 @@ public class UIManager : MonoBehaviour {
         List<Transform> numberTraList = new List<Transform>();
         for (int i = 0; i < everyNumber.Count; i++)
         {
-
+            GameObject numberGo = Instantiate(numberPrefArr[everyNumber[i]]);
+            numberGo.transform.SetParent(distanceHintRootGo.transform, false);
+            numberTraList.Add(numberGo.transform);
+            Destroy(numberGo, 2.0f);
         }
     }
 
