@@ -169,6 +169,7 @@ public class PowerupController : MonoBehaviour {
         record.Start(basicDuration);
 
         ActivePowerup(type);
+        FindObjectOfType<PowerupUIController>().StartPowerupBar(type, record);
     }
 
     public bool IsPowerupActive(PowerupType type) {

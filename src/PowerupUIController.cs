@@ -70,6 +70,7 @@ public class PowerupUIController : MonoBehaviour {
         {
             if(IsActive)
             {
+                bar.icon.sprite = Resources.Load<Sprite>(spriteName);
             }
         }
     }
@@ -90,6 +91,15 @@ public class PowerupUIController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        for (int i = 0; i < barRecordArr.Length; i++)
+        {
+            BarRecord br = barRecordArr[i];
+            br.Update();
+            if (br.IsActive && !br.record.isActive)
+            {
+                br.SetEnable(false);
+            }
+        }
 	}
 
     BarRecord GetActiveBarRecordByType(PowerupType type)
@@ -107,6 +117,14 @@ public class PowerupUIController : MonoBehaviour {
 
     BarRecord GetIdleBarRecord()
     {
+        for (int i = 0; i < barRecordArr.Length; i++)
+        {
+            BarRecord br = barRecordArr[i];
+            if (!br.IsActive)
+            {
+                return br;
+            }
+        }
         return null;
     }
 
