@@ -48,12 +48,12 @@ public class RewardSceneManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Q))
         {
-            EnterRewardScene(RewardSceneType.SkyReward);
+            EnterRewardScene(RewardSceneType.ShotReward);
         }
 
         if (Input.GetKeyDown(KeyCode.W))
         {
-            ExitRewardScene(RewardSceneType.SkyReward);
+            ExitRewardScene(RewardSceneType.ShotReward);
         }
     }
 
@@ -90,6 +90,7 @@ public class RewardSceneManager : MonoBehaviour
      
         playerController_.RestorePosAndRot();
         playerController_.SetAgeless(true, 1.0f);
+        gameManager_.Resume();
 
         uiManager_.SetToGameUI();
         shotRewardSceneRoot_.SetActive(false);

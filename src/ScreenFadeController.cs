@@ -22,20 +22,30 @@ public class ScreenFadeController : MonoBehaviour {
 
     public void FadeOutScreen()
     {
-        HOTween.To(screenMaskPanel, fadeTime, new TweenParms().Prop("alpha", 1f)
+        fadeOutTweener_ = HOTween.To(screenMaskPanel, fadeTime, new TweenParms().Prop("color", Color.black)
             .Ease(EaseType.Linear).OnComplete(new TweenDelegate.TweenCallback(OnFadeOutFinished)));
     }
 
     public void FadeInScreen()
     {
+        fadeInTweener_ = HOTween.To(screenMaskPanel, fadeTime, new TweenParms().Prop("color", Color.clear)
+            .Ease(EaseType.Linear).OnComplete(new TweenDelegate.TweenCallback(OnFadeInFinished)));
     }
 
     public void FadeOutInScreen()
     {
+        SetScreenMask();
+        FadeOutScreen();
+        FadeInScreen();
+        Sequence s = new Sequence();
+        s.Append(fadeOutTweener_);
+        s.Append(fadeInTweener_);
+        s.Play();
     }
 
     public void SetScreenMask()
     {
+        screenMaskPanel.color = Color.clear;
     }
 
     void OnFadeOutFinished()

@@ -61,10 +61,13 @@ public class UIManager : MonoBehaviour {
 
     public void SetToGameUI()
     {
+        GameUIManager.Instance().SetParseEnable(true);
+        GameUIManager.Instance().SetGameCoin((int)playerController_.Coin);
     }
 
     public void SetToShotRewardUI()
     {
+        GameUIManager.Instance().SetParseEnable(false);
     }
 
     public void SetToOverUI()
