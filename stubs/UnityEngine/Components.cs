@@ -136,6 +136,24 @@ namespace UnityEngine
 		int state;
 		float stateTime;
 		public float speed = 1f;
+		// 动画片段上的事件（场景的动画控制器里才有）：触发器进入的片段放到 time 秒时按名字给本物体发消息；状态再变就不发了
+		readonly List<KeyValuePair<int, KeyValuePair<float, string>>> clipEvents = new List<KeyValuePair<int, KeyValuePair<float, string>>>();
+		int plays;
+
+		/// <summary>Host hook, standing in for an animation clip's event: the clip that trigger starts calls functionName on this object after time seconds.</summary>
+		public void AddClipEvent(string trigger, float time, string functionName)
+		{
+			clipEvents.Add(new KeyValuePair<int, KeyValuePair<float, string>>(StringToHash(trigger), new KeyValuePair<float, string>(time, functionName)));
+		}
+		void StartClip(int trigger)
+		{
+			int play = ++plays;
+			foreach (KeyValuePair<int, KeyValuePair<float, string>> e in clipEvents) {
+				if (e.Key != trigger) continue;
+				string function = e.Value.Value;
+				Player.Delay(e.Value.Key, () => { if (play == plays && isActiveAndEnabled) gameObject.SendMessage(function, SendMessageOptions.DontRequireReceiver); });
+			}
+		}
 
 		public static int StringToHash(string name)
 		{
@@ -150,7 +168,7 @@ namespace UnityEngine
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
 		public void Play(string stateName, int layer) { Play(StringToHash(stateName)); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-		public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = Time.time - normalizedTime; }
+		public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = Time.time - normalizedTime; plays++; }
 		public void CrossFade(string stateName, float duration) { Play(StringToHash(stateName)); }
 		public void CrossFade(int stateNameHash, float duration) { Play(stateNameHash); }
 		public void CrossFade(string stateName, float duration, int layer) { Play(StringToHash(stateName)); }
@@ -163,8 +181,8 @@ namespace UnityEngine
 			return new AnimatorStateInfo { nameHash = state, fullPathHash = state, shortNameHash = state, normalizedTime = (Time.time - stateTime) * speed };
 		}
 
-		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
-		public void SetTrigger(int id) { parameters[id] = true; }
+		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+		public void SetTrigger(int id) { parameters[id] = true; StartClip(id); }
 		public void ResetTrigger(string name) { parameters.Remove(StringToHash(name)); }
 		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
 		public void SetBool(int id, bool value) { parameters[id] = value; }
