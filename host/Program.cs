@@ -110,9 +110,11 @@ public static class Program
 	{
 		path = path.Length == 0 ? t.name : path + "/" + t.name;
 		Text text = t.gameObject.GetComponents<Text>().FirstOrDefault();
+		Slider slider = t.gameObject.GetComponents<Slider>().FirstOrDefault();
 		bool on = t.gameObject.activeSelf;
-		if (text != null && text.text.Length > 0 || t.childCount > 0 || !on)
-			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "").Append('\n');
+		if (text != null && text.text.Length > 0 || slider != null || t.childCount > 0 || !on)
+			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "")
+				.Append(slider != null && on ? " = " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) : "").Append('\n');
 		if (!on) return;
 		foreach (Transform c in t) Walk(c, path, sb);
 	}
