@@ -115,11 +115,14 @@ public static class Program
 	{
 		path = path.Length == 0 ? t.name : path + "/" + t.name;
 		Text text = t.gameObject.GetComponents<Text>().FirstOrDefault();
+		Slider slider = t.gameObject.GetComponents<Slider>().FirstOrDefault();
 		bool on = t.gameObject.activeSelf;
 		HollowOutMask mask = t.gameObject.GetComponents<HollowOutMask>().FirstOrDefault();
 		Transform hole = mask == null ? null : (Transform)typeof(HollowOutMask).GetField("_target", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mask);
-		if (text != null && text.text.Length > 0 || t.childCount > 0 || !on || hole != null)
-			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "").Append(hole != null ? " (hole over " + Path(hole) + ")" : "").Append('\n');
+		if (text != null && text.text.Length > 0 || slider != null || t.childCount > 0 || !on || hole != null)
+			sb.Append(path).Append(on ? "" : " [off]").Append(text != null && text.text.Length > 0 ? ": " + text.text : "")
+				.Append(slider != null && on ? " = " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) : "")
+				.Append(hole != null ? " (hole over " + Path(hole) + ")" : "").Append('\n');
 		if (!on) return;
 		foreach (Transform c in t) Walk(c, path, sb);
 	}

@@ -61,10 +61,13 @@ public class UIManager : MonoBehaviour {
 
     public void SetToGameUI()
     {
+        GameUIManager.Instance().SetParseEnable(true);
+        GameUIManager.Instance().SetGameCoin((int)playerController_.Coin);
     }
 
     public void SetToShotRewardUI()
     {
+        GameUIManager.Instance().SetParseEnable(false);
     }
 
     public void SetToOverUI()
@@ -145,7 +148,10 @@ public class UIManager : MonoBehaviour {
         List<Transform> numberTraList = new List<Transform>();
         for (int i = 0; i < everyNumber.Count; i++)
         {
-
+            GameObject numberGo = Instantiate(numberPrefArr[everyNumber[i]]);
+            numberGo.transform.SetParent(distanceHintRootGo.transform, false);
+            numberTraList.Add(numberGo.transform);
+            Destroy(numberGo, 2.0f);
         }
     }
 
