@@ -45,6 +45,7 @@ public static class Program
 			case "type": Need(arg).GetComponent<InputField>().text = parts.Length > 2 ? parts[2] : ""; Player.Frame(); break;
 			case "wait": Player.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "show": shown = Show(Need(arg)); break;
+			case "pos": shown = Pos(Need(arg)); break;
 			case "quit": Application.Quit(); break;
 			default: throw new ArgumentException("unknown command: " + verb);
 		}
@@ -95,6 +96,9 @@ public static class Program
 		Scenes.Contact(player, target);
 		return "touched " + Path(target.transform) + "\n";
 	}
+
+	// 物体的世界坐标（跑道上的位置、车道、高度）
+	static string Pos(GameObject go) { Vector3 p = go.transform.position; return string.Format(CultureInfo.InvariantCulture, "{0}: {1:0.00} {2:0.00} {3:0.00}\n", Path(go.transform), p.x, p.y, p.z); }
 
 	public static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 

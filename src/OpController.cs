@@ -377,7 +377,8 @@ public class OpController : MonoBehaviour {
     void BumpLeft(bool isdeath) {
         if (IsBigBallFly) return;
         // Nudges 0.02 toward the blocked side and returns to the lane centre, playing the stun
-        // animation alongside. Unlike BumpRight, this does not store isdeath.
+        // animation alongside.
+        _DizzToDeath = isdeath;
         Holoville.HOTween.Sequence sequence = new Holoville.HOTween.Sequence();
         sequence.Append(Holoville.HOTween.HOTween.To(opTrans_, 0.06f,
               new Holoville.HOTween.TweenParms()
