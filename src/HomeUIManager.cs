@@ -569,7 +569,7 @@ public class HomeUIManager : MonoBehaviour
     // The label shows double, but only one extra _coinNum is added here, the first share having
     // been granted elsewhere; hiding the button stops a second doubling.
     m_tra.Find("Death/Ground/Coin/Text").GetComponent<Text>().text = "+" + _coinNum*2;
-    GlobalRef.GetPlayerController().Coin += _coinNum;
+    GlobalRef.GetPlayerDataManager().AddItem(PlayerDataType.Coin, _coinNum);
     m_tra.Find("Death/Ground/AddBT").gameObject.SetActive(false);
   }
 
