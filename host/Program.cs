@@ -89,7 +89,7 @@ public static class Program
 		Collider player = Scenes.PlayerCollider();
 		Vector3 at = player.transform.position;
 		Collider target = UnityEngine.Object.FindObjectsOfType<Collider>()
-			.Where(c => c != player && c.gameObject.activeInHierarchy && (c.name == name || c.name.StartsWith(name + "(") || c.transform.parent != null && c.transform.parent.name.StartsWith(name)))
+			.Where(c => c != player && c.gameObject.activeInHierarchy && (c.name == name || c.name.StartsWith(name + "(") || c.name.StartsWith(name) && c.name.Substring(name.Length).All(char.IsDigit) || c.transform.parent != null && c.transform.parent.name.StartsWith(name)))
 			.OrderBy(c => (c.transform.position - at).sqrMagnitude).FirstOrDefault();
 		if (target == null) throw new ArgumentException("no trigger named " + name);
 		Scenes.Contact(player, target);
