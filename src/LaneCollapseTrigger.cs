@@ -16,9 +16,9 @@ public class LaneCollapseTrigger : MonoBehaviour {
     }
 
     /// <summary>
-    /// The name uses a capital S, so the pool's OnDespawned message does not reach this method.
+    /// The pool sends OnDespawned, so a reused lane starts whole again.
     /// </summary>
-    void OnDeSpawned()
+    void OnDespawned()
     {
         laneCollapseAnimator.Play("Base Layer.Idle");
     }
