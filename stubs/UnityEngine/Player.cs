@@ -223,7 +223,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string persistentDataPath { get { return System.IO.Directory.GetCurrentDirectory(); } }
 		public static bool isEditor { get { return false; } }
-		public static void Quit() { Player.RequestQuit(); }
+		public static void Quit() { PlayerPrefs.Save(); Player.RequestQuit(); }  // Unity writes the preferences on quit
 	}
 
 	public static class SleepTimeout

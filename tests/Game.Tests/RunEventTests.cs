@@ -183,6 +183,8 @@ public class RunEventTests : Game
 		AnswerQuiz(0);
 		Do("wait 4");
 		Assert.True(Active("HomeCanvas/Death"));
+		Do("quit");
+		Start();
 		Assert.Equal(4, PlayerPrefs.GetInt("GameGuide"));
 	}
 
