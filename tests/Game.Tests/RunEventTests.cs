@@ -223,6 +223,7 @@ public class RunEventTests : Game
 		Assert.Equal(GameObject.Find("Player/CameraPos/SideViewPos").transform.localPosition, camera.localPosition);
 		Do("wait 3");
 		Assert.Equal(Vector3.zero, camera.localPosition);
+		Assert.False(op.IsBigJumping || GlobalRef.GetRunnerEngine().GetCurPath().IsInSubSpline);
 
 		foreach (string[] mover in new[] { new[] { "MoveStart", "Mover" }, new[] { "HouziRunTrigger", "Houzi" }, new[] { "CarStart", "Car" } }) {
 			string touched = Do("touch " + mover[0]).Trim().Substring("touched ".Length);
