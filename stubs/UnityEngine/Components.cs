@@ -155,6 +155,13 @@ namespace UnityEngine
 			}
 		}
 
+		// 一次性的片段（场景的动画控制器里才有长度）：放完回到进入前的状态
+		readonly Dictionary<int, float> clipLengths = new Dictionary<int, float>();
+		int back;
+
+		/// <summary>Host hook, standing in for a one-shot clip of the controller: after length seconds the state returns to the one it left.</summary>
+		public void AddClipLength(string stateName, float length) { clipLengths[StringToHash(stateName)] = length; }
+
 		public static int StringToHash(string name)
 		{
 			unchecked {
@@ -168,7 +175,13 @@ namespace UnityEngine
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
 		public void Play(string stateName, int layer) { Play(StringToHash(stateName)); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-		public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = Time.time - normalizedTime; plays++; }
+		public void Play(int stateNameHash, int layer, float normalizedTime)
+		{
+			if (!clipLengths.ContainsKey(state)) back = state;
+			state = stateNameHash;
+			stateTime = Time.time - normalizedTime;
+			plays++;
+		}
 		public void CrossFade(string stateName, float duration) { Play(StringToHash(stateName)); }
 		public void CrossFade(int stateNameHash, float duration) { Play(stateNameHash); }
 		public void CrossFade(string stateName, float duration, int layer) { Play(StringToHash(stateName)); }
@@ -178,6 +191,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			float length;
+			if (clipLengths.TryGetValue(state, out length) && (Time.time - stateTime) * speed >= length) Play(back);
 			return new AnimatorStateInfo { nameHash = state, fullPathHash = state, shortNameHash = state, normalizedTime = (Time.time - stateTime) * speed };
 		}
 

@@ -219,13 +219,12 @@ public class RunTests : Game
 	}
 
 	[Fact]
-	public void SlidingPassesUnderTheBarButRunningIntoItKills()
+	public void SlidingPassesUnderTheBarUntilTheSlideEnds()
 	{
 		StartRun();
 		Do("swipe down");
 		Do("touch O_Gan");
 		Assert.Equal(GameStatus.Play, Status);
-		Do("swipe up");
 		Do("wait 1");
 		Do("touch O_Gan");
 		Assert.Equal(GameStatus.Over, Status);
