@@ -30,8 +30,4 @@ public class LoopRandom<T> {
 		all_.Add(element);
 		left_.Add(element);
 	}
-
-	public override string ToString() {
-		return "LoopRandom " + left_.Count + "/" + all_.Count + " left";
-	}
 }
