@@ -30,6 +30,18 @@ public abstract class Game : IDisposable
 		return shown;
 	}
 
+	/// <summary>Starts the game with both tutorials done, taps Start and waits until the runner runs.</summary>
+	protected static void StartRun()
+	{
+		Saved("GameGuide", 4);
+		Saved("GuideProgress", (int)GuideStep.LeftScene);
+		Start();
+		Do("click UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame");
+		Do("wait 4");
+		Assert.Equal(GameStatus.Play, GlobalRef.GetGameManager().Status);
+	}
+
+	protected static int Score { get { return int.Parse(Text("UIRoot/GameCanvas/Top/Score/Number")); } }
 	protected static string Text(string path) { return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 	protected static bool Active(string path) { return GameObject.Find(path) != null; }
 	protected static PlayerDataManager Data { get { return GlobalRef.GetPlayerDataManager(); } }

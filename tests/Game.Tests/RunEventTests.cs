@@ -5,20 +5,6 @@ using Xunit;
 // 跑酷中的事件：复活、暂停、结算、章鱼问答、引导、特殊赛道
 public class RunEventTests : Game
 {
-	// 开始一局：引导做完时直接跑，否则点完开场剧情
-	static void Run(bool guideDone = true)
-	{
-		if (guideDone) { Saved("GameGuide", 4); Saved("GuideProgress", 17); }
-		Start();
-		Do("wait 1");
-		Do("click HomeCanvas/Main/Bottom/Bt_StartGame");
-		Do("wait 3");
-		if (!guideDone) for (int i = 0; i < 9; i++) Do("click GameCanvas/PlotDlg");
-		Do("wait 1");
-	}
-
-	static int Score() { return int.Parse(Text("GameCanvas/Top/Score/Number")); }
-
 	static void Die() { Do("touch O_Pit"); Do("wait 3"); }
 
 	static void AnswerQuiz(int right)
@@ -33,23 +19,23 @@ public class RunEventTests : Game
 	[Fact]
 	public void DeathOffersVideoThenDiamondReviveThenEndsTheRun()
 	{
-		Run();
+		StartRun();
 		Die();
 		Assert.True(Active("GameCanvas/ADDeath"));
 		Do("click GameCanvas/ADDeath/Box/Bt_Ok");
 		Assert.False(Active("GameCanvas/ADDeath"));
-		int score = Score();
+		int score = Score;
 		Do("wait 6");
-		Assert.True(Score() > score);
+		Assert.True(Score > score);
 
 		Die();
 		Assert.Equal("支付10钻", Text("GameCanvas/Death/Box/Bt_Ok/Text"));
 		Do("click GameCanvas/Death/Box/Bt_Ok");
 		Assert.False(Active("GameCanvas/Death"));
 		Assert.Equal(10, Data.Diamond);
-		score = Score();
+		score = Score;
 		Do("wait 6");
-		Assert.True(Score() > score);
+		Assert.True(Score > score);
 
 		Die();
 		Assert.False(Active("GameCanvas"));
@@ -60,7 +46,7 @@ public class RunEventTests : Game
 	public void ExpiredAdOfferLeadsToDiamondOfferWhichRefusesWithoutDiamonds()
 	{
 		Saved(PlayerPrefKeyName.Diamond, 5);
-		Run();
+		StartRun();
 		Die();
 		Do("wait 11");
 		Assert.False(Active("GameCanvas/ADDeath"));
@@ -75,18 +61,18 @@ public class RunEventTests : Game
 	[Fact]
 	public void PauseFreezesResumeGoesOnAndHomeEndsTheRun()
 	{
-		Run();
+		StartRun();
 		Do("click GameCanvas/Top/TopRight/PauseGame");
-		int score = Score();
+		int score = Score;
 		Do("wait 2");
-		Assert.Equal(score, Score());
+		Assert.Equal(score, Score);
 		Do("click GameCanvas/ExitDlg/BT_Cancel");
 		Assert.False(Active("GameCanvas/ExitDlg"));
 		Do("wait 1");
-		Assert.True(Score() > score);
+		Assert.True(Score > score);
 
 		Do("click GameCanvas/Top/TopRight/PauseGame");
-		score = Score();
+		score = Score;
 		Do("click GameCanvas/ExitDlg/Bt_Ok");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(score.ToString(), Text("HomeCanvas/Death/Ground/Score/Num"));
@@ -96,7 +82,7 @@ public class RunEventTests : Game
 	[Fact]
 	public void GameOverBanksScoreAndCoinsAndVideoDoublesTheCoins()
 	{
-		Run();
+		StartRun();
 		Do("touch P_Jinbi");
 		Die();
 		Do("click GameCanvas/ADDeath/Box/Close");
@@ -120,7 +106,7 @@ public class RunEventTests : Game
 		Saved(PlayerPrefKeyName.HighScore, 100000);
 		PlayerPrefs.SetString(PlayerPrefKeyName.GameTotalScore, "700");
 		Saved("todayTotalScore", 40);
-		Run();
+		StartRun();
 		Do("click GameCanvas/Top/TopRight/PauseGame");
 		Do("click GameCanvas/ExitDlg/Bt_Ok");
 		int score = int.Parse(Text("HomeCanvas/Death/Ground/Score/Num"));
@@ -132,7 +118,7 @@ public class RunEventTests : Game
 	[Fact]
 	public void OctopusQuizWithAllRightAnswersUnlocksTheRoleItem()
 	{
-		Run();
+		StartRun();
 		Do("wait 30");
 		Do("touch OctopusTrigger");
 		Assert.True(Active("GameCanvas/Question"));
@@ -148,7 +134,7 @@ public class RunEventTests : Game
 	[Fact]
 	public void OctopusRewardFollowsTheCountOfRightAnswers()
 	{
-		Run();
+		StartRun();
 		Do("wait 30");
 		Do("touch OctopusTrigger");
 		AnswerQuiz(1);
@@ -163,7 +149,11 @@ public class RunEventTests : Game
 	[Fact]
 	public void FirstRunArrowsWaitForTheRightSwipeAndTheBossPlotEndsTheGuidedRun()
 	{
-		Run(false);
+		Start();
+		Do("click HomeCanvas/Main/Bottom/Bt_StartGame");
+		Do("wait 3");
+		for (int i = 0; i < 9; i++) Do("click GameCanvas/PlotDlg");
+		Do("wait 1");
 		Do("touch GuideTrigger_Up");
 		Assert.True(Active("GameCanvas/Guide"));
 		Assert.Equal(0f, Time.timeScale);
@@ -191,7 +181,7 @@ public class RunEventTests : Game
 	[Fact]
 	public void SpecialPiecesChangeSpeedViewLaneAndMoveTheirParts()
 	{
-		Run();
+		StartRun();
 		PlayerController player = GlobalRef.GetPlayerController();
 		OpController op = GlobalRef.GetOpController();
 		float speed = player.CurRunSpeed;
@@ -237,7 +227,7 @@ public class RunEventTests : Game
 	[Fact]
 	public void CollapsedLaneIsWholeAgainWhenItsPieceIsReused()
 	{
-		Run();
+		StartRun();
 		Animator lane = GameObject.Find("Pools/ObstaclePool/LaneCollapse001").GetComponent<Animator>();
 		Do("touch LaneCollapse");
 		Assert.True(lane.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Collapse"));

@@ -8,17 +8,6 @@ public class RunPartsTests : Game
 {
 	const string Bars = "UIRoot/GameCanvas/PowerupBars", Hint = "UIRoot/GameCanvas/DistanceHint", Shot = "RewardScene/ShotReward";
 
-	// 教程已做完，点开始，等到角色跑起来
-	static void StartRun()
-	{
-		Saved("GameGuide", 4);
-		Saved("GuideProgress", 100);
-		Start();
-		Do("click HomeCanvas/Main/Bottom/Bt_StartGame");
-		for (int i = 0; i < 100 && GlobalRef.GetGameManager().Status != GameStatus.Play; i++) Do("wait 0.1");
-		Assert.Equal(GameStatus.Play, GlobalRef.GetGameManager().Status);
-	}
-
 	static float Bar(int i) { return GameObject.Find(Bars + "/Bar" + i).GetComponent<Slider>().value; }
 	static float Gap() { return Math.Abs(Slider("AutoSlider") - Slider("IndicatorSlider")); }
 	static float Slider(string name) { return GameObject.Find(Shot + "/UI/" + name).GetComponent<Slider>().value; }

@@ -7,20 +7,8 @@ public class RunTests : Game
 {
 	const string Magnet = "Player/PlayerOp/Colliders/MagnetCollider";
 
-	/// <summary>Starts the game with both tutorials done, taps Start and waits until the runner runs.</summary>
-	static void StartRun()
-	{
-		Saved("GameGuide", 4);
-		Saved("GuideProgress", (int)GuideStep.LeftScene);
-		Start();
-		Do("click UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame");
-		Do("wait 4");
-		Assert.Equal(GameStatus.Play, Status);
-	}
-
 	static GameStatus Status { get { return GlobalRef.GetGameManager().Status; } }
 	static Vector3 Op { get { return GlobalRef.GetPlayerOp().position; } }
-	static int Score { get { return int.Parse(Text("UIRoot/GameCanvas/Top/Score/Number")); } }
 	static int Coins { get { return int.Parse(Text("UIRoot/GameCanvas/Top/TopLeft/Text")); } }
 	static int Fx(string point) { return GlobalRef.GetPlayerCenter().Find(point).childCount; }
 
