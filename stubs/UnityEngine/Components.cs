@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine components: colliders, renderers, Animator, audio, Camera, particles and the assets they hold (blank: no art or sound is here).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +7,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Bounds bounds { get { return new Bounds(transform.TransformPoint(LocalBounds().center), Vector3.Scale(transform.lossyScale, LocalBounds().size)); } }
 		internal abstract Bounds LocalBounds();
 
 		// 射线与碰撞体（在它自己的局部空间里当作盒子）的交点
@@ -18,7 +16,6 @@ namespace UnityEngine
 			Bounds b = LocalBounds();
 			Vector3 o = transform.InverseTransformPoint(origin), d = transform.InverseTransformPoint(origin + dir) - o;
 			float tMin = 0f, tMax = float.MaxValue;
-			int axis = -1;
 			for (int i = 0; i < 3; i++) {
 				if (Mathf.Abs(d[i]) < 1e-8f) {
 					if (o[i] < b.min[i] || o[i] > b.max[i]) return false;
@@ -26,79 +23,56 @@ namespace UnityEngine
 				}
 				float t1 = (b.min[i] - o[i]) / d[i], t2 = (b.max[i] - o[i]) / d[i];
 				if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-				if (t1 > tMin) { tMin = t1; axis = i; }
+				if (t1 > tMin) tMin = t1;
 				tMax = Mathf.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
 			float distance = tMin * dir.magnitude;
 			if (distance > maxDistance) return false;
-			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = -Mathf.Sign(d[axis]);
 			hit.point = origin + dir.normalized * distance;
 			hit.distance = distance;
-			hit.normal = transform.TransformDirection(n).normalized;
-			hit.collider = this;
 			return true;
 		}
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		internal override Bounds LocalBounds() { return new Bounds(center, size); }
+		internal override Bounds LocalBounds() { return new Bounds(Vector3.zero, size); }
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
-		internal override Bounds LocalBounds() { return new Bounds(center, Vector3.one * radius * 2f); }
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-		internal override Bounds LocalBounds() { return new Bounds(center, new Vector3(radius * 2f, height, radius * 2f)); }
+		internal override Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.one * radius * 2f); }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
-		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Material() { name = "Material"; }
-		public Material(Material source) { name = source.name; color = source.color; }
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		Material material_;
-		public Material sharedMaterial;
 		public Material material {
-			get { return material_ ?? (material_ = sharedMaterial == null ? new Material() : new Material(sharedMaterial)); }
-			set { material_ = value; }
+			get { return material_ ?? (material_ = new Material()); }
 		}
-		public Material[] materials { get { return new[] { material }; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -106,18 +80,12 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		readonly List<Vector3> points = new List<Vector3>();
-		public int positionCount { get { return points.Count; } set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); } }
-		public void SetVertexCount(int count) { positionCount = count; }
+		public int positionCount { set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); } }
 		public void SetPosition(int index, Vector3 position) { if (index >= points.Count) positionCount = index + 1; points[index] = position; }
-		public Vector3 GetPosition(int index) { return points[index]; }
 	}
 
 	public class ParticleSystem : Component
 	{
-		bool playing;
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-		public bool isPlaying { get { return playing; } }
 		// 没有粒子可放：播完即止
 		public bool IsAlive(bool withChildren) { return false; }
 	}
@@ -125,7 +93,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash, fullPathHash, shortNameHash;
-		public float normalizedTime;
 		public bool IsName(string name) { return Animator.StringToHash(name) == fullPathHash || Animator.StringToHash(name) == shortNameHash; }
 	}
 
@@ -173,8 +140,6 @@ namespace UnityEngine
 
 		public void Play(string stateName) { Play(StringToHash(stateName)); }
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-		public void Play(string stateName, int layer) { Play(StringToHash(stateName)); }
-		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			if (!clipLengths.ContainsKey(state)) back = state;
@@ -182,33 +147,22 @@ namespace UnityEngine
 			stateTime = Time.time - normalizedTime;
 			plays++;
 		}
-		public void CrossFade(string stateName, float duration) { Play(StringToHash(stateName)); }
 		public void CrossFade(int stateNameHash, float duration) { Play(stateNameHash); }
-		public void CrossFade(string stateName, float duration, int layer) { Play(StringToHash(stateName)); }
-		public void CrossFade(int stateNameHash, float duration, int layer) { Play(stateNameHash); }
-		public void CrossFade(string stateName, float duration, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-		public void CrossFade(int stateNameHash, float duration, int layer, float normalizedTime) { Play(stateNameHash, layer, normalizedTime); }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			float length;
 			if (clipLengths.TryGetValue(state, out length) && (Time.time - stateTime) * speed >= length) Play(back);
-			return new AnimatorStateInfo { nameHash = state, fullPathHash = state, shortNameHash = state, normalizedTime = (Time.time - stateTime) * speed };
+			return new AnimatorStateInfo { nameHash = state, fullPathHash = state, shortNameHash = state };
 		}
 
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { parameters[id] = true; StartClip(id); }
-		public void ResetTrigger(string name) { parameters.Remove(StringToHash(name)); }
 		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { parameters[id] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && (bool)v; }
 		public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { parameters[id] = value; }
 		public void Rebind() { parameters.Clear(); state = 0; stateTime = Time.time; }
-		public float GetFloat(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) ? (float)v : 0f; }
 		public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-		public void SetInteger(int id, int value) { parameters[id] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) ? (int)v : 0; }
 	}
 
 	public class AnimationCurve
@@ -229,7 +183,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	public class AudioClip : Object
@@ -242,8 +195,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		public bool mute;
 		bool playing;
 		float startedAt;
 
@@ -251,14 +202,6 @@ namespace UnityEngine
 		public float time { get { return !playing || clip == null ? 0f : loop ? (Time.time - startedAt) % clip.length : Mathf.Min(Time.time - startedAt, clip.length); } }
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class Camera : Behaviour
@@ -271,7 +214,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) { return transform.InverseTransformPoint(p); }
 	}
 
 	public static class RenderSettings
@@ -280,7 +222,6 @@ namespace UnityEngine
 	}
 
 	public class Sprite : Object { }
-	public class Texture : Object { }
 
 	public class TextAsset : Object
 	{

@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return name_; } set { name_ = value; } }
 
-		public int GetInstanceID() { return id; }
-
 		public override string ToString() { return name; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (IsNull(this) && other == null); }
 		public override int GetHashCode() { return id; }
@@ -45,16 +43,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T copy = (T)Clone(original, null);
-			Transform t = copy is Component ? ((Component)(Object)copy).transform : ((GameObject)(Object)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
-		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
 		static Object Clone(Object original, Transform parent)
 		{
@@ -162,15 +150,8 @@ namespace UnityEngine
 		static bool IsEngineType(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); }
 
 		public T GetComponent<T>() { return (T)(object)FindOrBlank(typeof(T)); }
-		public Component GetComponent(Type type) { return FindOrBlank(type); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -181,8 +162,6 @@ namespace UnityEngine
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.DontRequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
 			foreach (Transform t in transform.Tree(false)) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
@@ -273,23 +252,12 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return gameObject_; } }
 		public Transform transform { get { return gameObject_.transform; } }
-		public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
 		public override string name { get { return gameObject_ == null ? base.name : gameObject_.name; } set { if (gameObject_ == null) base.name = value; else gameObject_.name = value; } }
 
 		public bool CompareTag(string t) { return gameObject_.CompareTag(t); }
 		public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject_.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName) { gameObject_.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject_.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject_.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObject_.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { gameObject_.BroadcastMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObject_.BroadcastMessage(methodName, value, options); }
 
 		internal virtual object MemberwiseCopy() { return MemberwiseClone(); }
@@ -335,8 +303,6 @@ namespace UnityEngine
 			return b;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -352,25 +318,19 @@ namespace UnityEngine
 			return c;
 		}
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.ToArray()) if (c.methodName == methodName) c.Stop(); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines.ToArray()) if (c.root == routine) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
-			Player.Timer t = new Player.Timer { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate };
+			Player.Timer t = new Player.Timer { method = methodName, due = Time.time + time };
 			invokes.Add(t);
 		}
 		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(t => t.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(t => t.method == methodName); }
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		internal readonly string methodName;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waitFor;
@@ -379,20 +339,16 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			this.owner = owner;
-			root = routine;
 			this.methodName = methodName;
 			stack.Push(routine);
 		}
 
 		internal void Stop() { done = true; owner.routines.Remove(this); }
 
-		internal bool Ready(bool endOfFrame)
+		internal bool Ready()
 		{
-			if (waitFor == null) return !endOfFrame;
-			if (waitFor is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
+			if (waitFor == null) return true;
 			if (waitFor is WaitForSeconds) return Time.time >= ((WaitForSeconds)waitFor).until;
-			if (waitFor is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= ((WaitForSecondsRealtime)waitFor).until;
 			if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
 			if (waitFor is AsyncOperation) return ((AsyncOperation)waitFor).isDone;
 			return true;
@@ -413,7 +369,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
 				if (y is WaitForSeconds) ((WaitForSeconds)y).until = Time.time + ((WaitForSeconds)y).seconds;
-				if (y is WaitForSecondsRealtime) ((WaitForSecondsRealtime)y).until = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).seconds;
 				waitFor = y;
 				return;
 			}
@@ -426,13 +381,6 @@ namespace UnityEngine
 		internal float seconds, until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float seconds, until;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
-	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	// 按名字找方法并调用（Unity 的消息）
 	internal static class Messages

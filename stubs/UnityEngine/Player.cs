@@ -30,10 +30,9 @@ namespace UnityEngine
 
 		internal class Timer
 		{
-			public MonoBehaviour owner;
 			public string method;
 			public Action action;
-			public float due, repeat;
+			public float due;
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -77,11 +76,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live()) if (!b.started && b.awoken) { b.started = true; Messages.Call(b, "Start", null); }
 			if (Time.timeScale > 0f) foreach (MonoBehaviour b in Live()) if (b.started) Messages.Call(b, "FixedUpdate", null);
 			foreach (MonoBehaviour b in Live()) if (b.started) Messages.Call(b, "Update", null);
-			RunCoroutines(false);
+			RunCoroutines();
 			RunTimers();
 			if (FrameUpdate != null) Guard(FrameUpdate);
 			foreach (MonoBehaviour b in Live()) if (b.started) Messages.Call(b, "LateUpdate", null);
-			RunCoroutines(true);
 			foreach (Object o in destroyQueue.ToArray()) o.DestroyNow();
 			destroyQueue.Clear();
 			Input.EndFrame();
@@ -119,13 +117,13 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (GameObject go in objects.ToArray()) {
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
 					foreach (Coroutine c in b.routines.ToArray())
-						if (!c.done && c.Ready(endOfFrame)) Guard(c.Step);
+						if (!c.done && c.Ready()) Guard(c.Step);
 			}
 		}
 
@@ -136,7 +134,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray()) {
 					foreach (Timer t in b.invokes.ToArray()) {
 						if (t.due > Time.time || !b.invokes.Contains(t)) continue;
-						if (t.repeat > 0f) t.due += t.repeat; else b.invokes.Remove(t);
+						b.invokes.Remove(t);
 						MethodCall(b, t.method);
 					}
 				}
@@ -185,44 +183,33 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static float time_, realtime_;
-		static int frameCount_;
+		static float time_;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = Player.FrameTime;
 
 		public static float deltaTime { get { return Player.FrameTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return Player.FrameTime; } }
 		public static float time { get { return time_; } }
-		public static float realtimeSinceStartup { get { return realtime_; } }
-		public static float timeSinceLevelLoad { get { return time_; } }
-		public static int frameCount { get { return frameCount_; } }
 
 		internal static void Advance()
 		{
-			frameCount_++;
 			time_ += deltaTime;
-			realtime_ += Player.FrameTime;
 		}
-		internal static void Reset() { time_ = realtime_ = 0f; frameCount_ = 0; timeScale = 1f; }
+		internal static void Reset() { time_ = 0f; timeScale = 1f; }
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		bool done_;
-		public bool allowSceneActivation = true;
 		public bool isDone { get { return done_; } }
 		public float progress { get { return done_ ? 1f : 0.9f; } }
 		internal void Finish() { done_ = true; }
 	}
 
-	public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string persistentDataPath { get { return System.IO.Directory.GetCurrentDirectory(); } }
-		public static bool isEditor { get { return false; } }
 		// Unity writes PlayerPrefs to disk when the application quits
 		public static void Quit() { PlayerPrefs.Save(); Player.RequestQuit(); }
 	}
@@ -251,7 +238,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Player.RequestLoad(sceneName, null); }
-		public static void LoadScene(int sceneBuildIndex) { throw new System.NotSupportedException("scenes load by name here"); }
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation op = new AsyncOperation();

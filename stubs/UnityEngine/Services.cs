@@ -34,16 +34,10 @@ namespace UnityEngine
 		public static void Reload() { values = null; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v; int i; return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { string v; float f; return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void Save() { File.WriteAllLines(Path, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value))); }
 	}
@@ -62,7 +56,6 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string file = FindFile(path);
@@ -98,37 +91,19 @@ namespace UnityEngine
 				foreach (string type in parts.Skip(1)) t.gameObject.AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + type, true));
 			}
 		}
-
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 	}
 
 	public enum KeyCode { None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, Escape, Return, UpArrow, DownArrow, LeftArrow, RightArrow }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
-	}
-
-	// 按键和触摸由宿主程序设置，每帧末清除“按下”
+	// 按键由宿主程序设置，每帧末清除“按下”
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static readonly List<Touch> touches = new List<Touch>();
-		public static Vector3 mousePosition;
 
-		public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
-		public static void SetTouches(params Touch[] value) { touches.Clear(); touches.AddRange(value); }
+		public static void PressKey(KeyCode key) { down.Add(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static int touchCount { get { return touches.Count; } }
-		public static Touch GetTouch(int index) { return touches[index]; }
-		internal static void EndFrame() { down.Clear(); held.Clear(); }
-		internal static void Clear() { EndFrame(); touches.Clear(); }
+		internal static void EndFrame() { down.Clear(); }
+		internal static void Clear() { EndFrame(); }
 	}
 
 	public struct LayerMask
@@ -145,15 +120,11 @@ namespace UnityEngine
 			names.Add(layerName);
 			return names.Count - 1;
 		}
-		public static string LayerToName(int layer) { return layer < names.Count ? names[layer] : ""; }
-		public static int GetMask(params string[] layerNames) { return layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
 	}
 
 	// 射线只问场景里激活的碰撞体
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
@@ -167,10 +138,7 @@ namespace UnityEngine
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, layerMask); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
 	}
 
 	public static class Debug
@@ -184,14 +152,10 @@ namespace UnityEngine
 			Player.errors.Add(exception);
 			Console.Error.WriteLine("Exception: " + exception);
 		}
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
 	// 代替手机上的支付和广告：答复都按消息发给 JavaEventListener 物体

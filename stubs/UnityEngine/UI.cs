@@ -1,15 +1,11 @@
 // Stand-in for Unity's UI (UnityEngine.UI, .EventSystems, .Events): texts, images, buttons, toggles, sliders and input fields that keep their state; nothing is drawn.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public interface ICanvasRaycastFilter
-	{
-		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
-	}
+	public interface ICanvasRaycastFilter { }
 
 	public static class RectTransformUtility
 	{
@@ -34,24 +30,13 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	public class UnityEvent
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
 		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
-	}
-
-	public class UnityEvent<T0>
-	{
-		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
 	}
 }
 
@@ -69,7 +54,6 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public Vector2 position;
 	}
 
 	public interface IEventSystemHandler { }
@@ -93,7 +77,6 @@ namespace UnityEngine.UI
 	{
 		internal readonly List<UIVertex> verts = new List<UIVertex>();
 		internal readonly List<int> indices = new List<int>();
-		public int currentVertCount { get { return verts.Count; } }
 		public void Clear() { verts.Clear(); indices.Clear(); }
 		public void AddVert(UIVertex v) { verts.Add(v); }
 		public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
@@ -102,8 +85,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public Material material;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 		public void SetAllDirty() { if (isActiveAndEnabled) OnPopulateMesh(new VertexHelper()); }
 		protected virtual void OnPopulateMesh(VertexHelper vh)
@@ -129,21 +110,13 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1f;
-		public void SetNativeSize() { }
 	}
-
-	public class RawImage : MaskableGraphic { }
-
-	public class Shadow : MonoBehaviour { }
-	public class Outline : Shadow { }
-	public class Mask : MonoBehaviour { }
 
 	public class Selectable : UIBehaviour
 	{
@@ -158,28 +131,20 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
-		public ToggleEvent onValueChanged = new ToggleEvent();
 		bool isOn_;
-		public bool isOn { get { return isOn_; } set { if (isOn_ == value) return; isOn_ = value; onValueChanged.Invoke(value); } }
+		public bool isOn { get { return isOn_; } set { isOn_ = value; } }
 	}
 
 	public class Slider : Selectable
 	{
-		public class SliderEvent : UnityEvent<float> { }
-		public SliderEvent onValueChanged = new SliderEvent();
 		public float minValue = 0f, maxValue = 1f;
 		float value_;
-		public float value { get { return value_; } set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == value_) return; value_ = v; onValueChanged.Invoke(v); } }
+		public float value { get { return value_; } set { value_ = Mathf.Clamp(value, minValue, maxValue); } }
 	}
 
 	public class InputField : Selectable
 	{
-		public class SubmitEvent : UnityEvent<string> { }
-		public class OnChangeEvent : UnityEvent<string> { }
-		public SubmitEvent onEndEdit = new SubmitEvent();
-		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		string text_ = "";
-		public string text { get { return text_; } set { text_ = value ?? ""; onValueChanged.Invoke(text_); } }
+		public string text { get { return text_; } set { text_ = value ?? ""; } }
 	}
 }
