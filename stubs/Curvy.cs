@@ -35,7 +35,6 @@ public abstract class CurvySplineBase : MonoBehaviour
 	public float Length { get { float[] d; Geometry(out d); return d.Length == 0 ? 0f : d[d.Length - 1]; } }
 
 	public float TFToDistance(float tf) { return Mathf.Clamp01(tf) * Length; }
-	public float DistanceToTF(float distance) { float len = Length; return len > 0f ? Mathf.Clamp01(distance / len) : 0f; }
 
 	// 距离 d 落在第 i 段（pts[i]..pts[i+1]）的 u 处
 	int Locate(float tf, out float u, out Vector3[] pts)
@@ -172,7 +171,7 @@ public class CurvySpline : CurvySplineBase
 
 public class CurvySplineSegment : MonoBehaviour
 {
-	public Vector3 Position { get { return transform.position; } set { transform.position = value; } }
+	public Vector3 Position { get { return transform.position; } }
 }
 
 // 几条样条首尾相接当作一条

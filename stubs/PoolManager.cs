@@ -21,7 +21,6 @@ namespace PathologicalGames
 			}
 		}
 		public bool ContainsKey(string poolName) { return pools.ContainsKey(poolName); }
-		public int Count { get { return pools.Count; } }
 
 		internal void Add(SpawnPool pool) { pools[pool.poolName] = pool; }
 		internal void Remove(SpawnPool pool) { SpawnPool p; if (pools.TryGetValue(pool.poolName, out p) && ReferenceEquals(p, pool)) pools.Remove(pool.poolName); }
