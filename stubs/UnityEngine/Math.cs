@@ -225,6 +225,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(1);
+		// 固定种子：每次启动的随机序列都一样
+		internal static void Reset() { rng = new System.Random(1); }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

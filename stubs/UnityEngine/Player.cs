@@ -49,6 +49,7 @@ namespace UnityEngine
 			errors.Clear();
 			Time.Reset();
 			Input.Clear();
+			Random.Reset();
 		}
 
 		public static void LoadScene(string name)
