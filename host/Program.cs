@@ -1,7 +1,6 @@
 // The start: stands in for Unity's player. It builds the scenes (Scenes.cs), runs the frames and passes on the user's input, one command a line.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
