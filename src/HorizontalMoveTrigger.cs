@@ -18,6 +18,8 @@ public class HorizontalMoveTrigger : MonoBehaviour {
 
     private Vector3 originOpLocalPos_;
 
+    private bool isMoving_;
+
     // Use this for initialization
     void Start()
     {
@@ -25,7 +27,8 @@ public class HorizontalMoveTrigger : MonoBehaviour {
         float x = opTrans.localPosition.x;
         Vector3[] path = null;
         // A piece in the middle lane sways 0.2 either way, and the direction is picked at random.
-        // A piece in a side lane only moves 0.2 toward the middle.
+        // A piece in a side lane only moves 0.2 toward the middle. The points are offsets from the
+        // piece's own position.
         if (x == 0)
         {
             if (Random.Range(0.0f, 1.0f) < 0.5f)
@@ -44,6 +47,10 @@ public class HorizontalMoveTrigger : MonoBehaviour {
         else if (x < 0)
         {
             path = new Vector3[] { new Vector3(0.2f, 0, 0)};
+        }
+        for (int i = 0; i < path.Length; ++i)
+        {
+            path[i] += originOpLocalPos_;
         }
 
         // ClosePath brings the tween back to its start point each loop. AutoKill(false) keeps the
@@ -86,8 +93,8 @@ public class HorizontalMoveTrigger : MonoBehaviour {
 
     void ResumeMove()
     {
-        // Only a tween that is actually paused is resumed.
-        if (null != moveTweener_ && moveTweener_.isPaused)
+        // Only a tween that the player has started, and that is paused, is resumed.
+        if (null != moveTweener_ && isMoving_ && moveTweener_.isPaused)
         {
             moveTweener_.Play();
         }
@@ -101,6 +108,7 @@ public class HorizontalMoveTrigger : MonoBehaviour {
         }
 
         moveTweener_.Restart();
+        isMoving_ = true;
 
     }
 
@@ -110,6 +118,7 @@ public class HorizontalMoveTrigger : MonoBehaviour {
 	/// </summary>
 	void OnDespawned() {
 		moveTweener_.Pause();
+		isMoving_ = false;
 		opTrans.localPosition = originOpLocalPos_;
 	}
 }

@@ -89,12 +89,16 @@ public class HouziRunTrigger : MonoBehaviour
 
         Vector3 newPos = Vector3.zero;
 
-        // The step is fixed from the first frame's deltaTime.
-        float deltaDis = 0.2f * Time.deltaTime;
-
-        // A pause ends the coroutine, and resuming does not restart it.
-        while (null != curSpline && !isPaused_)
+        // A pause holds the monkey where it is until the game resumes.
+        while (null != curSpline)
         {
+            if (isPaused_)
+            {
+                yield return null;
+                continue;
+            }
+            // The step follows each frame's deltaTime.
+            float deltaDis = 0.2f * Time.deltaTime;
             newPos = curSpline.MoveBy(ref curTF_, ref curDir_, deltaDis, CurvyClamping.PingPong);
 
             // With PingPong, a flip to -1 means the end was reached. The run continues from the

@@ -13,6 +13,7 @@ public class PathMoveTrigger : MonoBehaviour
 
 	private Vector3 _startPos;
 	private Quaternion _startRot;
+	private bool _startSaved;
 	
     private bool isPaused_;
 
@@ -43,9 +44,14 @@ public class PathMoveTrigger : MonoBehaviour
 
         isPaused_ = false;
 		
-		// Restores the pose saved in StartMove so the pooled piece starts fresh.
-		rootTrans.position = _startPos;
-		rootTrans.rotation = _startRot;
+		// Restores the pose saved in StartMove so the pooled piece starts fresh; a piece that never
+		// moved keeps its pose.
+		if (_startSaved)
+		{
+			rootTrans.position = _startPos;
+			rootTrans.rotation = _startRot;
+			_startSaved = false;
+		}
 
     }
 
@@ -92,6 +98,7 @@ public class PathMoveTrigger : MonoBehaviour
 		// The start pose is saved here for OnDespawned to restore.
 		_startPos = rootTrans.position;
 		_startRot = rootTrans.rotation;
+		_startSaved = true;
 		
         if (null == ownerPath)
         {
@@ -110,13 +117,16 @@ public class PathMoveTrigger : MonoBehaviour
         // the first step and then kept.
         float xLen = -100.0f;
 
-        // The step is fixed from the first frame's deltaTime, so speed does not follow later frame
-        // rates.
-        float deltaDis = 0.7f * Time.deltaTime;
-
-        // A pause ends the coroutine, and resuming does not restart it.
-        while (null != curSpline && !isPaused_)
+        // A pause holds the piece where it is until the game resumes.
+        while (null != curSpline)
         {
+            if (isPaused_)
+            {
+                yield return null;
+                continue;
+            }
+            // The step follows each frame's deltaTime.
+            float deltaDis = 0.7f * Time.deltaTime;
             newPos = curSpline.MoveBy(ref curTF_, ref curDir_, deltaDis, CurvyClamping.PingPong);
 
             if (xLen < -99.0f)
