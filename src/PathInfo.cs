@@ -217,8 +217,8 @@ public class PathInfo : MonoBehaviour
 		{
 			PosAndRot pr = triggerInfo[i];
 			Transform triggerTrans = triggerPool.Spawn(pr.name);
-			triggerTrans.localPosition = triggerRootTrans.TransformPoint(pr.pos);
-			triggerTrans.localRotation = triggerRootTrans.rotation * pr.rot;
+			triggerTrans.position = triggerRootTrans.TransformPoint(pr.pos);
+			triggerTrans.rotation = triggerRootTrans.rotation * pr.rot;
 			triggerSpawnedList_.Add(triggerTrans);
 
 			// These checks are independent, so one trigger name can receive several of these

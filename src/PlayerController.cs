@@ -326,10 +326,14 @@ public class PlayerController : MonoBehaviour {
     }
     /// <summary>
     /// Coroutines are stopped before Init so a blink cannot clear Ageless or hide the model after
-    /// reset.
+    /// reset; a blink cut short leaves the player mortal and shown.
     /// </summary>
     public void Reset() {
         StopAllCoroutines();
+        Ageless = false;
+        for (int i = 0; renderers_ != null && i < renderers_.Length; ++i) {
+            renderers_[i].enabled = true;
+        }
         Init();
         //----------------重置Op------------------------
          opController_.Reset();

@@ -26,7 +26,7 @@ public class PowerupAbsorbTrigger : MonoBehaviour {
         }
     }
     void OnTriggerEnter(Collider other) {
-        if (!other.CompareTag("Player")) {
+        if (!other.CompareTag("Player") || HasBeenEaten) {
             return;
         }
         // Hidden rather than destroyed so OnDespawned can show them again on reuse.

@@ -83,6 +83,15 @@ public class RunnerEngine : MonoBehaviour
                 yield return null;
             }
             bufferPath_.Append(nextPath_);
+            if (!_spawnedPath.Contains(bufferPath_))
+            {
+                _spawnedPath.Add(bufferPath_);
+            }
+
+            if (NextChange)
+            {
+                bufferPath_.AddChangeSceneOb();
+            }
         }
         else
         {
@@ -158,6 +167,10 @@ public class RunnerEngine : MonoBehaviour
         if (useBuferPath)
         {
             bufferPath_.Append(nextPath_);
+            if (!_spawnedPath.Contains(bufferPath_))
+            {
+                _spawnedPath.Add(bufferPath_);
+            }
         }
 
         IsReady = true;
