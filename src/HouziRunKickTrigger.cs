@@ -29,9 +29,9 @@ public class HouziRunKickTrigger : MonoBehaviour {
             houziRunTrigger.StopMove();
 
             Vector3 kickDir = rootTrans.TransformDirection(Vector3.forward).normalized * kickDis;
-            // The rise uses a fixed 15 degrees. For example, kickDis 50 rises about 50 × 0.268 ≈
+            // The rise follows kickAngle. For example, kickDis 50 at 15 degrees rises about 50 × 0.268 ≈
             // 13.4 units.
-            Vector3 targetPos = rootTrans.position + kickDir + Vector3.up * kickDir.magnitude * Mathf.Tan(15.0f * Mathf.Deg2Rad);
+            Vector3 targetPos = rootTrans.position + kickDir + Vector3.up * kickDir.magnitude * Mathf.Tan(kickAngle * Mathf.Deg2Rad);
 
             HOTween.To(rootTrans, 
             			duration, 					

@@ -156,10 +156,9 @@ public class OpController : MonoBehaviour {
     //Update is called once per frame
     void LateUpdate() {
         if (_changeLocalScale) {
-            // Multiplying by Time.deltaTime shrinks the scale far below 1 on the first frame (e.g.
-            // 1.3 * 0.9 * 0.016 is about 0.019), so the branch below snaps it to one on that same
-            // frame; the factor is not a per-second rate.
-            selfTrans_.localScale = Vector3.one * selfTrans_.localScale.x * 0.9f * Time.deltaTime;
+            // The scale shrinks gradually, by 0.9 of itself per second (from 1.3 about a third of a
+            // second), until the branch below settles it at one.
+            selfTrans_.localScale = Vector3.one * selfTrans_.localScale.x * (1f - 0.9f * Time.deltaTime);
             if (selfTrans_.localScale.x < 1) {
                 selfTrans_.localScale = Vector3.one;
                 _changeLocalScale = false;
@@ -189,9 +188,10 @@ public class OpController : MonoBehaviour {
             if (cameraPosTrans_ == null) {
                 canDoCamera = false;
             }
-            // This line reads cameraPosTrans_ even when canDoCamera was set false just above, so
-            // SetCameraPos must have run before play begins.
-            cameraPosLocalPos_ = cameraPosTrans_.localPosition;
+            // Without a camera position (SetCameraPos not run yet) the camera steps below are skipped.
+            if (canDoCamera) {
+                cameraPosLocalPos_ = cameraPosTrans_.localPosition;
+            }
             if (IsOpInAir) {
                 ySpeed_ += curGravity_ * Time.deltaTime;
                 // ySpeed_ is positive downward: Up sets it to -jumpForce, so the runner rises
@@ -442,9 +442,9 @@ public class OpController : MonoBehaviour {
             StopXuanyunFx();
         } else {
             if (_isDizziness) {
-                // A second bump while dizzy cancels every pending Invoke on this component,
-                // including the earlier stop, so the 3-second dizzy period starts over.
-                CancelInvoke();
+                // A second bump while dizzy cancels the earlier stop, so the 3-second dizzy period
+                // starts over.
+                CancelInvoke("StopXuanyunFx");
             }
             GlobalRef.GetPlayerFXController().PlayXuanyunFx();
             _isDizziness = true;

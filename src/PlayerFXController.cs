@@ -63,8 +63,8 @@ public class PlayerFXController : MonoBehaviour {
     //播放得到加速道具的粒子特效
     public void PlayBoostFx() {
         if (boostFxPos_ != null) {
-            // The reference is overwritten on each call, so only the latest boost effect can be
-            // stopped by StopBoostFx.
+            // An earlier boost effect still playing is despawned before the new one takes its place.
+            StopBoostFx();
             boostFx_ = fxPool_.Spawn("ef_ty_speed_p");
             if (boostFx_ != null) {
                 boostFx_.parent = boostFxPos_;

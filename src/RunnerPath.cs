@@ -161,9 +161,9 @@ public class RunnerPath : MonoBehaviour {
 		}
 
 		// Example: outDir (-1,0,0) gives 90 and cross y = 1, so 270 (facing -x); (1,0,0) gives y =
-		// -1 and stays 90.
+		// -1 and stays 90. The 0 and 180 snaps need no side.
 		var dir = Vector3.Cross(outDir, srcDir).y;
-		if (Mathf.Abs(dir) > 0.01 && dir > 0) { // 0.01是为了保证网格状态足够精确
+		if (angle == 90 && Mathf.Abs(dir) > 0.01 && dir > 0) { // 0.01是为了保证网格状态足够精确
 			angle += 180;
 		}
 

@@ -88,6 +88,7 @@ public class StartAniManager : MonoBehaviour
 
     public void StopAni()
     {
+        play = false;
         StopAllCoroutines();
         zhangyuTra.localPosition = _zhangyuStartPos;
     }

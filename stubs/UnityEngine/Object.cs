@@ -326,6 +326,7 @@ namespace UnityEngine
 			invokes.Add(t);
 		}
 		public void CancelInvoke() { invokes.Clear(); }
+		public void CancelInvoke(string methodName) { invokes.RemoveAll(t => t.method == methodName); }
 	}
 
 	public sealed class Coroutine : YieldInstruction
