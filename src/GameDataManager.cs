@@ -233,7 +233,7 @@ public class GameDataManager
         string save = string.Empty;
         for (int i = 0; i < _AlreadyExchange.Count;i++)
         {
-            save = save + "," + _AlreadyExchange[i];
+            save = save + (i == 0 ? "" : ",") + _AlreadyExchange[i];
         }
         PlayerPrefs.SetString("AlreadyExchangeStr", save);
     }

@@ -49,7 +49,10 @@ public class GameOverUIController : MonoBehaviour {
         if (reward != null && reward.Count > 0)
         {
             rewardItemGo.SetActive(true);
-            rewardItemLabel03.text = string.Format("X{0}", reward[2].count);
+            if (reward.Count > 2)
+            {
+                rewardItemLabel03.text = string.Format("X{0}", reward[2].count);
+            }
         }
         storeCoinLabel.text = GlobalRef.GetPlayerDataManager().GetCoinNumString();
         storeDiamondLabel.text = GlobalRef.GetPlayerDataManager().Diamond.ToString();

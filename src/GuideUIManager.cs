@@ -68,9 +68,8 @@ public class GuideUIManager : MonoBehaviour
 		if (_step != GuideStep.None)
 			return;
 
-		// Steps whose value is below the saved progress are skipped. A step equal to the saved
-		// progress can still be shown again.
-		if ((int)step < _guideProgress)
+		// Steps up to the saved progress are finished and skipped.
+		if ((int)step <= _guideProgress)
 			return;
 
 		Debug.Log ("show Guide:" + step);

@@ -21,7 +21,7 @@ public class HollowOutMask : MaskableGraphic, ICanvasRaycastFilter, IPointerClic
     public void SetTarget(RectTransform target)
     {
         _target = target;
-        // Bounds are only recomputed while active; an inactive mask keeps the previous hole.
+        // Bounds are only recomputed while active; an inactive mask computes them in OnEnable.
         if (gameObject.activeInHierarchy)
         {
             _RefreshView();
@@ -42,6 +42,7 @@ public class HollowOutMask : MaskableGraphic, ICanvasRaycastFilter, IPointerClic
     {
         base.OnEnable();
         _cacheTrans =GetComponent<RectTransform>();
+        _RefreshView();
     }
 
     private void _SetTarget(Vector3 tarMin, Vector3 tarMax)

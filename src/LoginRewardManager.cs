@@ -171,7 +171,7 @@ public class LoginRewardManager : MonoBehaviour
             PlayerPrefs.SetInt(PlayerPrefKeyName.LoginRewardIdx, loginRewardIdx);
 
             //记录当前领取的时间
-            loginRewardRecievedDay = System.DateTime.Now.Day;
+            loginRewardRecievedDay = int.Parse(System.DateTime.Now.ToString("yyyyMMdd"));
             //记录当前领取的时间，方便今天不再领取
             PlayerPrefs.SetInt(PlayerPrefKeyName.LoginRewardRecievedDay, loginRewardRecievedDay);
             PlayerPrefs.Save();
@@ -190,8 +190,8 @@ public class LoginRewardManager : MonoBehaviour
     //今天的奖励是否已经被领取过了
     public bool IsTodayRecieved()
     {
-        // Day is the day of the month (1 to 31), so the stored default 0 never matches and a first
-        // launch shows the panel.
-        return System.DateTime.Now.Day == loginRewardRecievedDay;
+        // The date is stored as yyyyMMdd, so the stored default 0 never matches and a first launch
+        // shows the panel.
+        return int.Parse(System.DateTime.Now.ToString("yyyyMMdd")) == loginRewardRecievedDay;
     }
 }

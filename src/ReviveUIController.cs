@@ -67,7 +67,8 @@ public class ReviveUIController : MonoBehaviour {
             this.gameObject.SetActive(false);
             return;
         }
-        if (GlobalRef.GetPlayerDataManager().UseItem(PlayerDataType.Diamond, GameConfig.reviveConst[Mathf.Max(0, playerController.ReviveCount - role.FreeReviveCount)]))
+        if (playerController.ReviveCount < role.FreeReviveCount
+            || GlobalRef.GetPlayerDataManager().UseItem(PlayerDataType.Diamond, GameConfig.reviveConst[Mathf.Max(0, playerController.ReviveCount - role.FreeReviveCount)]))
         {
             GlobalRef.GetGameManager().Revive();
             selfGo_.SetActive(false);

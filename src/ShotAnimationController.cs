@@ -218,7 +218,10 @@ public class ShotAnimationController : MonoBehaviour
         ballAnimator.Play(NameHashUtil.idleHash);
         doorAnimator.Play(NameHashUtil.idleHash);
 
-        // Puts the camera back at its parent origin, undoing the push-in and celebration moves.
+        // Puts the camera back at its parent origin, undoing the push-in and celebration moves; a
+        // pending push-in or celebration cut is dropped.
+        CancelInvoke("OnCelebrate");
+        HOTween.Kill(mainCamera_);
         mainCamera_.localPosition = Vector3.zero;
         mainCamera_.localRotation = Quaternion.identity;
     }

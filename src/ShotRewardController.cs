@@ -153,6 +153,10 @@ public class ShotRewardController : MonoBehaviour
         overDisplayGo.gameObject.SetActive(false);
         resetButton.gameObject.SetActive(false);
         autoSlider.value = 0.0f;
+        if (autoSliderTweener_ != null)
+        {
+            autoSliderTweener_.Kill();
+        }
         autoSliderTweener_ = HOTween.To(autoSlider, 2.0f, new TweenParms().Prop("value", 1.0f)
             .Ease(EaseType.Linear).Loops(-1, LoopType.Yoyo));
 

@@ -19,7 +19,7 @@ public class TestQueue : MonoBehaviour {
         eSet.Add(1);
         eSet.Add(2);
         eSet.Add(3);
-        foreach (int e in eSet)
+        foreach (int e in eSet.ToList())
         {
             eSet.Remove(e);
         }
