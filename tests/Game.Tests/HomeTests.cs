@@ -236,7 +236,10 @@ public class HomeTests : Game
 	{
 		Start();
 		Assert.Contains("guideBack (hole over UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame)", Show("GuideCanvas"));
-		Saved("GuideProgress", 10);
+		Do("click HomeCanvas/Main/Bottom/Bt_StartGame");
+		Start();
+		Assert.False(Active("GuideCanvas/guideView")); // a finished step is not shown again
+		Saved("GuideProgress", 9);
 		Start();
 		Assert.False(Active("GuideCanvas/guideView"));
 		Do("click HomeCanvas/Main/Bottom/Bt_SelectRole");

@@ -6,6 +6,7 @@ using Xunit;
 public class RunEventTests : Game
 {
 	static void Die() { Do("touch O_Pit"); Do("wait 3"); }
+	static void PauseAndResume() { Do("click GameCanvas/Top/TopRight/PauseGame"); Do("click GameCanvas/ExitDlg/BT_Cancel"); }
 
 	static void AnswerQuiz(int right)
 	{
@@ -143,6 +144,8 @@ public class RunEventTests : Game
 		Do("wait 3");
 		Do("touch RoleItemTrigger");
 		Assert.Equal("30", Text("GameCanvas/Top/TopLeft/Text"));
+		Do("touch RoleItemTrigger");
+		Assert.Equal("30", Text("GameCanvas/Top/TopLeft/Text"));
 		Assert.Equal(0, Data.UnlockItemXiaoai);
 	}
 
@@ -215,11 +218,20 @@ public class RunEventTests : Game
 		Assert.Equal(Vector3.zero, camera.localPosition);
 		Assert.False(op.IsBigJumping || GlobalRef.GetRunnerEngine().GetCurPath().IsInSubSpline);
 
+		Transform idle = GameObject.Find("Pools/ObstaclePool/O_yidong001/Mover").transform;
+		Vector3 still = idle.position;
+		PauseAndResume();
+		Do("wait 0.5");
+		Assert.Equal(still, idle.position);
 		foreach (string[] mover in new[] { new[] { "MoveStart", "Mover" }, new[] { "HouziRunTrigger", "Houzi" }, new[] { "CarStart", "Car" } }) {
 			string touched = Do("touch " + mover[0]).Trim().Substring("touched ".Length);
 			Transform part = GameObject.Find(touched).transform.parent.Find(mover[1]);
 			Vector3 at = part.position;
 			Do("wait 0.5");
+			Assert.NotEqual(at, part.position);
+			PauseAndResume();
+			at = part.position;
+			Do("wait 0.3");
 			Assert.NotEqual(at, part.position);
 		}
 	}
@@ -229,10 +241,12 @@ public class RunEventTests : Game
 	{
 		StartRun();
 		Animator lane = GameObject.Find("Pools/ObstaclePool/LaneCollapse001").GetComponent<Animator>();
+		Transform car = GameObject.Find("Pools/ObstaclePool/O_Che_da_dong001/Car").transform;
 		Do("touch LaneCollapse");
 		Assert.True(lane.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Collapse"));
 		Do("click GameCanvas/Top/TopRight/PauseGame");
 		Do("click GameCanvas/ExitDlg/Bt_Ok");
 		Assert.True(lane.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Idle"));
+		Assert.Equal(Vector3.zero, car.localPosition); // a car that never moved keeps its place on the piece
 	}
 }

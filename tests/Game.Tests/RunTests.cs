@@ -57,6 +57,33 @@ public class RunTests : Game
 		Assert.Contains(pool.Cast<Transform>(), t => t.name.StartsWith("Path_Straight0") && !t.gameObject.activeSelf);
 	}
 
+	[Fact]
+	public void WithABufferedPieceAheadLeavingTheRunStillClearsEveryPiece()
+	{
+		StartRun();
+		Do("click UIRoot/GameCanvas/Top/TopRight/PauseGame");
+		GlobalRef.GetRunnerEngine().useBuferPath = true;
+		Do("click UIRoot/GameCanvas/ExitDlg/Bt_Ok");
+		Do("click UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame");
+		Do("wait 25");
+		Do("click UIRoot/GameCanvas/Top/TopRight/PauseGame");
+		Do("click UIRoot/GameCanvas/ExitDlg/Bt_Ok");
+		Transform pool = GameObject.Find("Pools/PathPool").transform;
+		Assert.Equal(2, pool.Cast<Transform>().Count(t => t.gameObject.activeSelf)); // the next piece and the buffered one
+	}
+
+	[Fact]
+	public void TriggersSitOnTheirPieceWhereverTheirPoolIs()
+	{
+		Saved("GameGuide", 4);
+		Saved("GuideProgress", (int)GuideStep.LeftScene);
+		Start();
+		GameObject.Find("Pools/TriggerPool").transform.position = new Vector3(5f, 0f, 0f);
+		Do("click UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame");
+		Do("wait 4");
+		Assert.Equal(new Vector3(0f, 0f, Scenes.PieceLength + 1f), GameObject.Find("Pools/TriggerPool/SpeedUpTrigger001").transform.position);
+	}
+
 	// 14
 	[Fact]
 	public void SwipesChangeLaneJumpAndLandOnTheGroundAndSlide()
@@ -204,6 +231,19 @@ public class RunTests : Game
 		Do("wait 1");
 		Do("touch O_Pit");
 		Assert.Equal(GameStatus.Over, Status);
+	}
+
+	[Fact]
+	public void LeavingTheRunWhileTheShieldBlinksLeavesTheNextRunMortalAndShown()
+	{
+		StartRun();
+		Do("touch P_Toukui");
+		Do("touch O_Zhangai");
+		Do("wait 0.2");
+		Do("click UIRoot/GameCanvas/Top/TopRight/PauseGame");
+		Do("click UIRoot/GameCanvas/ExitDlg/Bt_Ok");
+		Assert.False(GlobalRef.GetPlayerController().Ageless);
+		Assert.All(GlobalRef.GetPlayerOp().GetComponentsInChildren<Renderer>(), r => Assert.True(r.enabled));
 	}
 
 	[Fact]
