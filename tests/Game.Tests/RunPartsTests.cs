@@ -87,7 +87,9 @@ public class RunPartsTests : Game
 		float score = GlobalRef.GetPlayerController().Score;
 		Do("key Q");
 		Assert.False(Active(Shot));
-		Do("wait 0.6");
+		Do("wait 0.25");
+		Assert.InRange(GameObject.Find("UIRoot/ScreenMask").GetComponent<Image>().color.a, 0.3f, 0.7f); // the screen fades out
+		Do("wait 0.35");
 		Assert.Equal(GameStatus.Pause, GlobalRef.GetGameManager().Status);
 		for (int shot = 1; shot <= 3; shot++) {
 			ShootWhen(true);
