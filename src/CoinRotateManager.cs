@@ -9,7 +9,7 @@ using UnityEngine;
 public class CoinRotateManager
 {
     List<Transform> rotateList = new List<Transform>();
-    Vector3 rotateVec3 = new Vector3(0, 200, 0);
+    Vector3 rotateVec3 = new Vector3(0, GameConfig.CoinRotateSpeed, 0);
     public CoinRotateManager()
     {
 

@@ -33,20 +33,20 @@ public class HorizontalMoveTrigger : MonoBehaviour {
         {
             if (Random.Range(0.0f, 1.0f) < 0.5f)
             {
-                path = new Vector3[] { new Vector3(-0.2f, 0, 0), new Vector3(0.2f, 0, 0)};
+                path = new Vector3[] { new Vector3(-GameConfig.LaneWidth, 0, 0), new Vector3(GameConfig.LaneWidth, 0, 0)};
             }
             else
             {
-                path = new Vector3[] { new Vector3(0.2f, 0, 0), new Vector3(-0.2f, 0, 0)};
+                path = new Vector3[] { new Vector3(GameConfig.LaneWidth, 0, 0), new Vector3(-GameConfig.LaneWidth, 0, 0)};
             }
         }
         else if (x > 0)
         {
-            path = new Vector3[] { new Vector3(-0.2f, 0, 0)};
+            path = new Vector3[] { new Vector3(-GameConfig.LaneWidth, 0, 0)};
         }
         else if (x < 0)
         {
-            path = new Vector3[] { new Vector3(0.2f, 0, 0)};
+            path = new Vector3[] { new Vector3(GameConfig.LaneWidth, 0, 0)};
         }
         for (int i = 0; i < path.Length; ++i)
         {

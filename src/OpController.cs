@@ -293,7 +293,7 @@ public class OpController : MonoBehaviour {
         switch (dirInput) {
             case DirectionInput.Left:
                 Vector3 leftPos = centerTrans_.position;
-                if (Physics.Linecast(leftPos, leftPos + new Vector3(-0.2f, 0, 0), out rayCastHit_, wallLayerMask)) {
+                if (Physics.Linecast(leftPos, leftPos + new Vector3(-GameConfig.LaneWidth, 0, 0), out rayCastHit_, wallLayerMask)) {
                     if (_isDizziness) {
                         death = true;
                     }
@@ -306,7 +306,7 @@ public class OpController : MonoBehaviour {
                 break;
             case DirectionInput.Right:
                 Vector3 rightPos = centerTrans_.position;
-                if (Physics.Linecast(rightPos, rightPos + new Vector3(0.2f, 0, 0), out rayCastHit_, wallLayerMask)) {
+                if (Physics.Linecast(rightPos, rightPos + new Vector3(GameConfig.LaneWidth, 0, 0), out rayCastHit_, wallLayerMask)) {
                     if (_isDizziness) {
                         death = true;
                     }
@@ -320,7 +320,7 @@ public class OpController : MonoBehaviour {
 
         // Any value outside 0..4 is turned into None. A right shift from the lowest lane gives 0,
         // which passes this test and is returned as it is.
-        if ((int)targetPos > 4 || (int)targetPos < 0) {
+        if ((int)targetPos > (int)LanePosition.Left || (int)targetPos < 0) {
             targetPos = LanePosition.None;
         }
 
@@ -608,11 +608,9 @@ public class OpController : MonoBehaviour {
         if (GlobalRef.revivePos == LanePosition.Middle) {
             opTrans_.localPosition = Vector3.zero;
         } else if (GlobalRef.revivePos == LanePosition.Left) {
-            // The ±0.2 lane offsets are written out here rather than taken from
-            // GameUtil.GetLaneLocalPosX.
-            opTrans_.localPosition = new Vector3(-0.2f, 0f, 0f);
+            opTrans_.localPosition = new Vector3(-GameConfig.LaneWidth, 0f, 0f);
         } else if (GlobalRef.revivePos == LanePosition.Right) {
-            opTrans_.localPosition = new Vector3(0.2f, 0f, 0f);
+            opTrans_.localPosition = new Vector3(GameConfig.LaneWidth, 0f, 0f);
         }
         LanePos = GlobalRef.revivePos;
         opTrans_.localRotation = Quaternion.identity;
@@ -650,7 +648,7 @@ public class OpController : MonoBehaviour {
         // Rebind above has already reset the animator parameters, so this Climb check reads the
         // reset value.
         if (IsClimbing) {
-            playerAnimator.SetFloat("RunType", 0);
+            playerAnimator.SetFloat("RunType", (int)RunType.Normal);
             playerAnimator.SetBool("Climb", false);
             playerController_.RestoreRunSpeed();
         }
@@ -744,7 +742,7 @@ public class OpController : MonoBehaviour {
     }
 
     public void EnterCliff() {
-        playerAnimator.SetFloat("RunType", 2);
+        playerAnimator.SetFloat("RunType", (int)RunType.Climb);
         playerAnimator.SetBool("Climb", true);
         playerAnimator.CrossFade(NameHashUtil.climbStartHash, 0.05f);
         cameraController_.EnterXuanyaView(2.5f);
@@ -753,7 +751,7 @@ public class OpController : MonoBehaviour {
     }
 
     public void ExitCliff() {
-        playerAnimator.SetFloat("RunType", 0);
+        playerAnimator.SetFloat("RunType", (int)RunType.Normal);
         playerAnimator.SetBool("Climb", false);
         cameraController_.ExitXuanyaView(1.5f);
         playerController_.RestoreRunSpeed();
@@ -764,7 +762,7 @@ public class OpController : MonoBehaviour {
             return;
         }
         playerAnimator.SetBool("SpeedUp", true);
-        playerController_.BackupRunSpeed(2.5f);
+        playerController_.BackupRunSpeed(GameConfig.JiasudaoSpeed);
         playerFxController_.PlayBoostFx();
         AudioManager.Instanse().SetGameSoundEffect("Boost");
     }

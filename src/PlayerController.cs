@@ -44,7 +44,7 @@ public class PlayerController : MonoBehaviour {
     /// below are in these display units.
     /// </summary>
     public float GameDistance {
-        get { return Distance * 10.0f; }
+        get { return Distance * GameConfig.distanceMultiper; }
     }
 
     public float Score { get; set; }
@@ -175,13 +175,13 @@ public class PlayerController : MonoBehaviour {
             if (System.Array.IndexOf(GlobalRef.distanceHintArr, (int)nextHintDistance_) >= 0) {
                 GlobalRef.GetUIManager().HintDistance((int)nextHintDistance_);
             }
-            nextHintDistance_ += 500f;
+            nextHintDistance_ += GameConfig.hintEveryDistance;
         }
         // Every 1000 display distance, speed rises 2% over 0.2 s, compounding: 1.5 becomes 1.53,
         // then about 1.5606.
         if (GameDistance > nextAccelerateDistance_) {
-            Accelerate(0.02f, 0.2f);
-            nextAccelerateDistance_ += 1000f;
+            Accelerate(GameConfig.accelerateRate, 0.2f);
+            nextAccelerateDistance_ += GameConfig.accelerateEveryDistance;
         }
     }
 
@@ -302,8 +302,8 @@ public class PlayerController : MonoBehaviour {
         Life = 1;
         ReviveCount = 0;
 
-        nextHintDistance_ = 500f;
-        nextAccelerateDistance_ = 1000f;
+        nextHintDistance_ = GameConfig.hintEveryDistance;
+        nextAccelerateDistance_ = GameConfig.accelerateEveryDistance;
 
         curPosition_ = selfTrans_.position;
         newPosition_ = curPosition_;
@@ -316,7 +316,7 @@ public class PlayerController : MonoBehaviour {
         directionInput = DirectionInput.None;
     }
     public void StartNormalRun() {
-        CurRunSpeed = 1.5f;
+        CurRunSpeed = GameConfig.InitRunSpeed;
     }
     public void Pause() {
         opController_.SetAnimatorEnable(false);

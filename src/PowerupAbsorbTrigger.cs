@@ -22,7 +22,7 @@ public class PowerupAbsorbTrigger : MonoBehaviour {
 
     void Update() {
         if(texiaoTrans != null && !HasBeenEaten) {
-            texiaoTrans.Rotate(rootTrans.TransformDirection(Vector3.forward), 90 * Time.deltaTime, Space.World);
+            texiaoTrans.Rotate(rootTrans.TransformDirection(Vector3.forward), GameConfig.PowerupTexiaoRotSpeed * Time.deltaTime, Space.World);
         }
     }
     void OnTriggerEnter(Collider other) {

@@ -72,19 +72,19 @@ public class PowerupController : MonoBehaviour {
             case PowerupType.Toukui:
                 playerFXController_.PlayShieldFX();
                 // Each pickup adds a fixed score bonus: 100 for timed items, 20 for a coin.
-                playerController_.Score += 100;  // 获得道具加分
+                playerController_.Score += GameConfig.scoreEveryPowerup;  // 获得道具加分
 				break;
             case PowerupType.Citie:
                 magnetCollider_.SetActive(true);
-                playerController_.Score += 100;  // 获得道具加分
+                playerController_.Score += GameConfig.scoreEveryPowerup;  // 获得道具加分
                 break;
             case PowerupType.Fly:
                 opController_.StartFly();
-                playerController_.Score += 100;  // 获得道具加分
+                playerController_.Score += GameConfig.scoreEveryPowerup;  // 获得道具加分
                 break;
             case PowerupType.DoubleCoin:
                 playerController_.CoinMultiple = 2;
-                playerController_.Score += 100;  // 获得道具加分
+                playerController_.Score += GameConfig.scoreEveryPowerup;  // 获得道具加分
                 SetAllCoinDouble(true);
                 doubleCoin = true;
                 break;
@@ -92,7 +92,7 @@ public class PowerupController : MonoBehaviour {
                 // A coin is worth the current multiplier, 1 or 2 during double coin.
                 playerController_.Coin += playerController_.CoinMultiple;
                 playerFXController_.PlayCoinFX();
-                playerController_.Score += 20;  // 获得道具加分
+                playerController_.Score += GameConfig.scoreEveryCoin;  // 获得道具加分
                 break;
             case PowerupType.DizzyItem:
             case PowerupType.DonnieItem:
@@ -150,7 +150,7 @@ public class PowerupController : MonoBehaviour {
         PowerupRecord record = powerupRecordArr_[(int)type];
 
         // Every timed item lasts 5 s plus the selected role's bonus for that type.
-        float basicDuration = 5.0f;
+        float basicDuration = GameConfig.PowerupDuration;
         switch (type)
         {
             case PowerupType.Citie:

@@ -42,7 +42,7 @@ public class ReviveUIController : MonoBehaviour {
             chargeReviveGo.SetActive(false);
             reviveRunoutGo.SetActive(false);
         }
-        else if (playerController.ReviveCount - role.FreeReviveCount < 5)
+        else if (playerController.ReviveCount - role.FreeReviveCount < GameConfig.reviveConst.Length)
         {
             freeReviveGo.SetActive(false);
             chargeReviveGo.SetActive(true);
@@ -61,7 +61,7 @@ public class ReviveUIController : MonoBehaviour {
     {
         PlayerController playerController = GlobalRef.GetPlayerController();
         Role role = GlobalRef.GetGameAttribute().SelectedRole;
-        if (playerController.ReviveCount - role.FreeReviveCount >= 5)
+        if (playerController.ReviveCount - role.FreeReviveCount >= GameConfig.reviveConst.Length)
         {
             GlobalRef.GetUIManager().SetToOverUI();
             this.gameObject.SetActive(false);

@@ -247,7 +247,6 @@ public class RunnerPath : MonoBehaviour {
 		}
 	}
 	private string GetRandomChangeSceneName() {
-		// The int upper bound is exclusive, so this picks 0 to 2; it must match the array length.
-		return _changeSceneObNames[Random.Range(0, 3)];
+		return _changeSceneObNames[Random.Range(0, _changeSceneObNames.Length)];
 	}
 }

@@ -117,8 +117,8 @@ public class ShotRewardController : MonoBehaviour
         {
             this.Invoke("ShotOver", 3.0f);
         }
-        GlobalRef.GetPlayerController().Score += 1000.0f;
-        GlobalRef.GetPlayerController().Coin += 100.0f;
+        GlobalRef.GetPlayerController().Score += GameConfig.scoreEveryShot;
+        GlobalRef.GetPlayerController().Coin += GameConfig.coinEveryShot;
         AudioManager.Instanse().SetGameSoundEffect("Cheer");
     }
 
