@@ -132,7 +132,7 @@ public class AudioManager : MonoBehaviour
         }
         if (!isPlay)//如果正在使用的音效组件数达到可播放上线，暂时实例化一个
         {
-            AudioSource _tempSourceOb = ((GameObject)Instantiate(_tempSoundEffectOb)).GetComponent<AudioSource>();
+            AudioSource _tempSourceOb = Instantiate(_tempSoundEffectOb).GetComponent<AudioSource>();
             _tempSourceOb.Stop();
             _tempSourceOb.clip = _soundEffectDic[name];
             _tempSourceOb.Play();

@@ -53,7 +53,7 @@ public class LaunchController : MonoBehaviour {
 
         if (null != domobObj)
         {
-            GameObject domobInitObj = Instantiate(domobObj) as GameObject;
+            GameObject domobInitObj = Instantiate(domobObj);
             domobInitObj.name = "DomobAds";
         }
     }

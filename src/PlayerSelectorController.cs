@@ -134,7 +134,7 @@ public class PlayerSelectorController : MonoBehaviour
             GameObject.DestroyImmediate(currentSelectRole);
 
         string name = "GamePrefabs/character/Model_0" + select;
-        currentSelectRole = GameObject.Instantiate( Resources.Load<GameObject>( name ), HomeRolesTraParent) as GameObject;
+        currentSelectRole = GameObject.Instantiate( Resources.Load<GameObject>( name ), HomeRolesTraParent);
         currentHomeRoleId_ = select;
 
         // 获取动画
@@ -144,7 +144,7 @@ public class PlayerSelectorController : MonoBehaviour
         _roleShowTime = Time.time + Random.Range(1f, 3f);
 
         // 角色飞行光圈
-        GameObject flyFX = GameObject.Instantiate(Resources.Load<GameObject>("GamePrefabs/FX/FlyFx"), GlobalRef.GetPlayerCenter().Find("FlyFx")) as GameObject;
+        GameObject flyFX = GameObject.Instantiate(Resources.Load<GameObject>("GamePrefabs/FX/FlyFx"), GlobalRef.GetPlayerCenter().Find("FlyFx"));
         flyFX.name = "flyFX";
         
         // SetParent keeps the world pose taken from the FlyFx anchor, and the effect then follows

@@ -33,7 +33,7 @@ public class TestAppendPath : MonoBehaviour {
     IEnumerator GenerateNextPath()
     {
         // Random.value can reach 1.0, so pathPref2 is chosen when the value is 0.5 or below.
-        GameObject newPath = Instantiate(UnityEngine.Random.value <= 0.5f ? pathPref2 : pathPref1) as GameObject;
+        GameObject newPath = Instantiate(UnityEngine.Random.value <= 0.5f ? pathPref2 : pathPref1);
         RunnerPath path = newPath.GetComponent<RunnerPath>();
         // Append runs only once the new path reports IsReady.
         while (!path.IsReady)
@@ -51,9 +51,9 @@ public class TestAppendPath : MonoBehaviour {
     /// </summary>
     IEnumerator Test01()
     {
-        GameObject go = Instantiate(pathPref1) as GameObject;
-        GameObject go2 = Instantiate(pathPref1) as GameObject;
-        GameObject go3 = Instantiate(pathPref2) as GameObject;
+        GameObject go = Instantiate(pathPref1);
+        GameObject go2 = Instantiate(pathPref1);
+        GameObject go3 = Instantiate(pathPref2);
 
         RunnerPath path = go.GetComponent<RunnerPath>();
         RunnerPath path2 = go2.GetComponent<RunnerPath>();
