@@ -255,26 +255,26 @@ public class HomeManager : MonoBehaviour
         _currentHomeSceneModle = GameObject.Instantiate(Resources.Load<GameObject>("GamePrefabs/HomeScene/" + _gameSceneNames[_selectGameScene]), sceneParent);
         
         
-        // isSceneLock is true when the total score reaches the scene's required score. When true,
+        // isSceneUnlocked is true when the total score reaches the scene's required score. When true,
         // the player root and the idle animator are shown and CameraRenderImage is turned off.
-        bool isSceneLock = GlobalRef.GetPlayerDataManager().GameTotalScore >= RoleGameValue.SceneNeedScore[_selectGameScene];
+        bool isSceneUnlocked = GlobalRef.GetPlayerDataManager().GameTotalScore >= RoleGameValue.SceneNeedScore[_selectGameScene];
         string needMile = RoleGameValue.SceneNeedScore[_selectGameScene].ToString();
         // Index 3 is always shown as unavailable, with placeholder text instead of a required
         // score.
         if(_selectGameScene == 3)
         {
             //是鬼怪船画面，暂不开放
-            isSceneLock = false;
+            isSceneUnlocked = false;
             needMile = "暂未开放";
         }
 
-        HomeUIManager.Instance().SetSceneEnableUI(isSceneLock, GlobalRef.GetPlayerDataManager().GameTotalScore.ToString(), needMile, RoleGameValue.SceneNames[_selectGameScene], _selectGameScene);
-        GlobalRef.GetPlayerRoot().gameObject.SetActive(isSceneLock);
-        GlobalRef.GetCameraController().GetComponent<CameraRenderImage>().enabled = !isSceneLock;
+        HomeUIManager.Instance().SetSceneEnableUI(isSceneUnlocked, GlobalRef.GetPlayerDataManager().GameTotalScore.ToString(), needMile, RoleGameValue.SceneNames[_selectGameScene], _selectGameScene);
+        GlobalRef.GetPlayerRoot().gameObject.SetActive(isSceneUnlocked);
+        GlobalRef.GetCameraController().GetComponent<CameraRenderImage>().enabled = !isSceneUnlocked;
 
         if (yeshunAni != null)
         {
-            yeshunAni.gameObject.SetActive(isSceneLock);
+            yeshunAni.gameObject.SetActive(isSceneUnlocked);
         }
     }
 

@@ -197,7 +197,7 @@ public class HomeUIManager : MonoBehaviour
     }
     else if (type == 2)
     {
-      int tempid = PlayerSelectorController.Instance().GetCurrentSelectedId_();
+      int tempid = PlayerSelectorController.Instance().GetCurrentSelectedId();
       m_tra.Find("SelectRole/Bottom/SelectedBT/select").gameObject.SetActive(false);
       m_tra.Find("SelectRole/Bottom/SelectedBT/unSelect").gameObject.SetActive(true);
       // Role ids start at 1, so the unlock price table is indexed by id minus one.
@@ -263,7 +263,7 @@ public class HomeUIManager : MonoBehaviour
   void UpdateSelectItemUI()
   {
     Transform tempTra = m_tra.Find("SelectRole/Bottom");
-    int tempRoleid = PlayerSelectorController.Instance().GetCurrentSelectedId_();
+    int tempRoleid = PlayerSelectorController.Instance().GetCurrentSelectedId();
     Role tempRole = GlobalRef.GetPlayerDataManager().GetRoleById(tempRoleid);
 
     //更新偷窥UI
@@ -348,7 +348,7 @@ public class HomeUIManager : MonoBehaviour
   void LevelUPItem(PowerupType type)
   {
     // The cost is read from the level before the upgrade, matching the price shown on the button.
-    Role tempPlayer = GlobalRef.GetPlayerDataManager().GetRoleById(PlayerSelectorController.Instance().GetCurrentSelectedId_());
+    Role tempPlayer = GlobalRef.GetPlayerDataManager().GetRoleById(PlayerSelectorController.Instance().GetCurrentSelectedId());
     bool useItemSuccess = false;
     switch (type)
     {
@@ -422,7 +422,7 @@ public class HomeUIManager : MonoBehaviour
   /// </summary>
   public void UnlockRole()
   {
-    int tempRoleID = PlayerSelectorController.Instance().GetCurrentSelectedId_();
+    int tempRoleID = PlayerSelectorController.Instance().GetCurrentSelectedId();
     // Diamonds are spent first and the role is unlocked only if that succeeds, so a failed payment
     // leaves the role locked.
     bool success = GlobalRef.GetPlayerDataManager().UseItem(PlayerDataType.Diamond, 
@@ -929,8 +929,8 @@ public class HomeUIManager : MonoBehaviour
   {
     InputField data = m_tra.Find("ExchangeDlg/Box/InputField").GetComponent<InputField>();
     string input = data.text;
-    GameDataManager.DataOfExchange str = GlobalRef.GetGameManager().GetDataManager().GetExchangeData(input);
-    if (str != null)
+    GameDataManager.DataOfExchange exchangeData = GlobalRef.GetGameManager().GetDataManager().GetExchangeData(input);
+    if (exchangeData != null)
     {
       // A known code that was already used is refused; an unknown code gets the default failure
       // text.
@@ -942,25 +942,25 @@ public class HomeUIManager : MonoBehaviour
       {
         string content = "恭喜获得";
         bool haveAdd = false;
-        if (str.CoinNum > 0)
+        if (exchangeData.CoinNum > 0)
         {
-          content += (str.CoinNum.ToString() + "个金币");
+          content += (exchangeData.CoinNum.ToString() + "个金币");
           haveAdd = true;
-          PlayerDataManager.Instance().AddItem(PlayerDataType.Coin, str.CoinNum);
+          PlayerDataManager.Instance().AddItem(PlayerDataType.Coin, exchangeData.CoinNum);
           UpdateAllScore();
         }
-        if (str.DiamondNum >0)
+        if (exchangeData.DiamondNum >0)
         {
           if (haveAdd)
           {
             content += ",";
           }
           haveAdd = true;
-          content += str.DiamondNum.ToString() + "个钻石";
-          PlayerDataManager.Instance().AddItem(PlayerDataType.Diamond, str.DiamondNum);
+          content += exchangeData.DiamondNum.ToString() + "个钻石";
+          PlayerDataManager.Instance().AddItem(PlayerDataType.Diamond, exchangeData.DiamondNum);
           UpdateAllScore();
         }
-        if (str.ItemID > 0)
+        if (exchangeData.ItemID > 0)
         {
           if (haveAdd)
           {

@@ -336,7 +336,7 @@ public class PlayerSelectorController : MonoBehaviour
         }
     }
 
-	public int GetCurrentSelectedId_()
+	public int GetCurrentSelectedId()
 	{
 		return currentUISelectedId_;
 	}

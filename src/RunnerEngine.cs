@@ -19,7 +19,7 @@ public class RunnerEngine : MonoBehaviour
     private RunnerPath curPath_;
     private RunnerPath nextPath_;
     private RunnerPath bufferPath_;
-    private RunnerPath toBeSpawnedPath_;
+    private RunnerPath toBeDespawnedPath_;
     private RunnerPath curPathBackup_;
 
     /// <summary>
@@ -55,7 +55,7 @@ public class RunnerEngine : MonoBehaviour
     /// </summary>
     IEnumerator NextPath()
     {
-        toBeSpawnedPath_ = prePath_;
+        toBeDespawnedPath_ = prePath_;
         prePath_ = curPath_;
         curPath_ = nextPath_;
         
@@ -109,15 +109,15 @@ public class RunnerEngine : MonoBehaviour
 
         yield return null;
         
-        if (toBeSpawnedPath_ != null)
+        if (toBeDespawnedPath_ != null)
         {
-            if (_spawnedPath.Contains(toBeSpawnedPath_))
+            if (_spawnedPath.Contains(toBeDespawnedPath_))
             {
-                _spawnedPath.Remove(toBeSpawnedPath_);
+                _spawnedPath.Remove(toBeDespawnedPath_);
             }
 
             // Yielding the coroutine waits until the old section has been fully despawned.
-            yield return toBeSpawnedPath_.StartCoroutine("Despawn");
+            yield return toBeDespawnedPath_.StartCoroutine("Despawn");
         }
     }
 

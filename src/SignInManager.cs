@@ -136,7 +136,7 @@ public class SignInManager : MonoBehaviour
         PlayerDataManager playerData = GlobalRef.GetPlayerDataManager();
          var coinAdd = 0;
         var diamondAdd = 0;
-        var heroNoUnlock = false;
+        var unlockRandomHero = false;
         for(var i = 0; i < _configs.Count; i++)
         {
             SignInConfig config = _configs[i];
@@ -152,7 +152,7 @@ public class SignInManager : MonoBehaviour
                 }
                 if(config.rewardRandomHero)
                 {
-                    heroNoUnlock = true;
+                    unlockRandomHero = true;
                 }
                 _rewardGetList[i] = true;
             }
@@ -165,7 +165,7 @@ public class SignInManager : MonoBehaviour
         {
             playerData.AddItem(PlayerDataType.Diamond, diamondAdd);
         }
-        if(heroNoUnlock)
+        if(unlockRandomHero)
         {
             List<int> heroCannUnlock = new List<int>();
             for(int i = 2; i < 5; i++)
