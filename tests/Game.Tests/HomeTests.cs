@@ -32,7 +32,7 @@ public class HomeTests : Game
 	static string Show(string path) { return Do("show " + path); }
 
 	[Fact]
-	public void Job1_HomeShowsCoinsAndDiamondsWhereTheCodeWritesThem()
+	public void HomeShowsCoinsAndDiamondsWhereTheCodeWritesThem()
 	{
 		Saved(PlayerPrefKeyName.Coin, 12345);
 		Saved(PlayerPrefKeyName.Diamond, 56);
@@ -46,7 +46,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job2_SceneIsChosenAgainstTotalScoreAndKept()
+	public void SceneIsChosenAgainstTotalScoreAndKept()
 	{
 		Saved(PlayerPrefKeyName.GameTotalScore, "6000");
 		Start();
@@ -64,7 +64,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job3_RoleIsUnlockedWithDiamondsOrItemsAndSelected()
+	public void RoleIsUnlockedWithDiamondsOrItemsAndSelected()
 	{
 		Saved(PlayerPrefKeyName.Diamond, 150);
 		Saved("UnlockItemDuoduo", 19);
@@ -89,7 +89,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job4_PowerupIsUpgradedWithCoinsUpToItsMaxLevel()
+	public void PowerupIsUpgradedWithCoinsUpToItsMaxLevel()
 	{
 		Saved(PlayerPrefKeyName.Coin, 1600);
 		Start();
@@ -107,7 +107,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job5_StoreGrantsDiamondGoodsAndPaidGoodsOnlyWhenPaid()
+	public void StoreGrantsDiamondGoodsAndPaidGoodsOnlyWhenPaid()
 	{
 		Saved(PlayerPrefKeyName.Diamond, 15);
 		Start();
@@ -129,7 +129,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job6_SignInRewardIsTakenOnceADay()
+	public void SignInRewardIsTakenOnceADay()
 	{
 		Start();
 		Do("click HomeCanvas/Main/TopRight/Bt_SignIn");
@@ -146,7 +146,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job7_LoginRewardIsGivenOnceADayInSevenDaySteps()
+	public void LoginRewardIsGivenOnceADayInSevenDaySteps()
 	{
 		Start();
 		Assert.True(Active("HomeCanvas/LoginReward/Day1/Check"));
@@ -162,7 +162,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job8_LotterySpinsAsManyTimesAsTodaysScoreAllows()
+	public void LotterySpinsAsManyTimesAsTodaysScoreAllows()
 	{
 		Saved("todayTotalScore", 3000);
 		Start();
@@ -185,9 +185,9 @@ public class HomeTests : Game
 		Assert.Equal("今日已抽奖次数0/3", Text("HomeCanvas/LotteryDlg/Text2"));
 	}
 
-	// issue 5: the data loads (GameDataManager.Init and the managers' own loading) and a rule rests on it
+	// The data loads (GameDataManager.Init and the managers' own loading) and a rule rests on it
 	[Fact]
-	public void Job9_ExchangeCodeIsGrantedOnceAndUsedOrUnknownCodesAreRefused()
+	public void ExchangeCodeIsGrantedOnceAndUsedOrUnknownCodesAreRefused()
 	{
 		Start();
 		Assert.Empty(Player.errors);
@@ -206,7 +206,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job10_MusicAndSoundSettingsAreKeptAndQuitExits()
+	public void MusicAndSoundSettingsAreKeptAndQuitExits()
 	{
 		Start();
 		Assert.True(AudioManager.Instanse().GetComponent<AudioSource>().isPlaying);
@@ -232,7 +232,7 @@ public class HomeTests : Game
 	}
 
 	[Fact]
-	public void Job11_TutorialStepsFollowTheTapsAndAreKept()
+	public void TutorialStepsFollowTheTapsAndAreKept()
 	{
 		Start();
 		Assert.Contains("guideBack (hole over UIRoot/HomeCanvas/Main/Bottom/Bt_StartGame)", Show("GuideCanvas"));

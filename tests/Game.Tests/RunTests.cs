@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// 跑酷：开局、跑道、滑动、金币、道具、障碍（PLAN 12–17）
+// 跑酷：开局、跑道、滑动、金币、道具、障碍
 public class RunTests : Game
 {
 	const string Magnet = "Player/PlayerOp/Colliders/MagnetCollider";
